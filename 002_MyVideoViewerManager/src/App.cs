@@ -1,0 +1,8 @@
+namespace MyVideoViewerManager {
+    
+    /// <summary>
+    /// App
+    /// </summary>
+    public partial class App : System.Windows.Application {
+    }
+}

@@ -1,0 +1,74 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using System.Windows.Forms;
+using System.Windows.Input;
+using MyVideoViewerLibrary;
+
+
+namespace MyVideoViewerManager
+{
+    /// <summary>
+    /// Interaction logic for ChooseSeriesWindow.xaml
+    /// </summary>
+    public partial class ChooseSeriesWindow : Window
+    {
+        /// <summary>
+        /// Raised with 0 on cancel; otherwise raised with the SeriesId of the chosen series.
+        /// </summary>
+        public event SeriesSelectedEvent SeriesSelected;
+        private List<Series> _Series;
+        public List<Series> Series { get { return _Series; } set { _Series = value; } }
+
+        public ChooseSeriesWindow()
+        {
+            InitializeComponent();
+            selectButton.Click += new RoutedEventHandler(selectButton_Click);
+            cancelButton.Click += new RoutedEventHandler(cancelButton_Click);
+            listingsListBox.MouseDoubleClick += new MouseButtonEventHandler(listingsListBox_MouseDoubleClick);
+            this.Loaded += new RoutedEventHandler(ChooseSeriesWindow_Loaded);
+        }
+
+        void listingsListBox_MouseDoubleClick(object sender, MouseButtonEventArgs e)
+        {
+            SeriesSelected2();
+        }
+
+        void cancelButton_Click(object sender, RoutedEventArgs e)
+        {
+            // Zero signals that no series was chosen.
+            if (SeriesSelected != null) SeriesSelected(this, 0);
+        }
+
+        void selectButton_Click(object sender, RoutedEventArgs e)
+        {
+            SeriesSelected2();
+        }
+
+        private void SeriesSelected2()
+        {
+            Series s = listingsListBox.SelectedItem as Series;
+            // With nothing selected, Select and double-click do nothing.
+            if (s == null) return;
+
+            if (SeriesSelected != null) SeriesSelected(this, s.SeriesId);
+        }
+
+        void ChooseSeriesWindow_Loaded(object sender, RoutedEventArgs e)
+        {
+            // Series must be set before the window loads. With no candidates, the window closes
+            // without raising SeriesSelected.
+            if (Series.Count == 0) Close();
+            else if (Series.Count == 1)
+            {
+                // A single candidate is reported at once, without showing the list.
+                if (SeriesSelected != null) SeriesSelected(this, Series.First().SeriesId);
+            }
+            else
+            {
+                listingsListBox.ItemsSource = Series;
+            }
+        }
+
+    }
+}
