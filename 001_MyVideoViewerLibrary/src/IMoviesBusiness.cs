@@ -27,6 +27,20 @@ namespace MyVideoViewerLibrary {
         Network = 11,
     }
 
+    //Root menu entries of the catalogue sources; AllTitles opens the gallery of every movie
+    public enum CommandType {
+        AllTitles = 0,
+        Categories = 1,
+        Genres = 2,
+        Ratings = 3,
+    }
+
+    //Kind of trailer named in a catalogue
+    public enum TrailerType {
+        Local = 0,
+        Online = 1,
+    }
+
     public enum MPAARating {
         None = 0,
         NotRated = 1,

@@ -65,7 +65,7 @@ namespace MyVideoViewerLibrary
         {
             // Both MyMovies sources use the MYMOVIES instance on MyMoviesServerName; every other
             // source uses SQLEXPRESS on VideoViewerServerName.
-            if (Settings.Default.MovieSource == MovieSource.MyMoviesSql || Settings.Default.MovieSource == MovieSource.MyMoviesXML)
+            if (Settings.Default.MovieSource == MovieSource.MyMovies || Settings.Default.MovieSource == MovieSource.MyMoviesXML)
                 return String.Format(@"Data Source={0}\MYMOVIES;Initial Catalog='MyVideoViewer';Persist Security Info=True;User ID=sa;Password=<password>", Settings.Default.MyMoviesServerName);
             else
                 return String.Format(@"Data Source={0}\SQLEXPRESS;Initial Catalog='MyVideoViewer';Persist Security Info=True;User ID=MyVideoViewerUser;Password=<password>", Settings.Default.VideoViewerServerName);
@@ -73,7 +73,7 @@ namespace MyVideoViewerLibrary
 
         private static void ResetContext()
         {
-            if (Settings.Default.MovieSource == MovieSource.MyMoviesSql || Settings.Default.MovieSource == MovieSource.MyMoviesXML)
+            if (Settings.Default.MovieSource == MovieSource.MyMovies || Settings.Default.MovieSource == MovieSource.MyMoviesXML)
                 VideoViewerContext = new VideoViewer(GetConnectionString());
             else
                 VideoViewerContext = new VideoViewer(GetConnectionString());

@@ -32,9 +32,9 @@ namespace MyVideoViewerLibrary.EAXMovies
         /// </summary>
         public void LoadMovies()
         {
-            if (!File.Exists(Properties.Settings.Default.EaxMovieCatalogFile)) throw new Exception("File does not exist.");
+            if (!File.Exists(Settings.Default.EaxMovieCatalogFile)) throw new Exception("File does not exist.");
 
-            XDocument doc = XDocument.Load(Properties.Settings.Default.EaxMovieCatalogFile);
+            XDocument doc = XDocument.Load(Settings.Default.EaxMovieCatalogFile);
             foreach (XElement element in doc.Descendants("Movie"))
             {
                 Movie movie = new Movie()

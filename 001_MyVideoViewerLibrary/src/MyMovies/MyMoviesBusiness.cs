@@ -253,6 +253,67 @@ namespace MyVideoViewerLibrary.MyMovies
       };
     }
 
+    /// <summary>
+    /// Lists the entries of one sub-menu of GetCommandItems as "Name (count)". Each entry carries the
+    /// int that GetMoviesFromCommand reads for that menu: the category or genre id, the
+    /// certification or rating value, or the id of the title that holds the series.
+    /// </summary>
+    public List<CommandItem> GetCommandItems(int id)
+    {
+      var context = MyMoviesContext;
+      var items = new List<CommandItem>();
+      switch (id)
+      {
+        case 1: // Categories
+          {
+            var links = context.tblTitleCategories.ToList();
+            foreach (var cat in context.tblCategories.ToList().OrderBy(c => c.nvcName))
+              items.Add(new CommandItem(string.Format("{0} ({1})", cat.nvcName, links.Count(l => l.intCategory == cat.intId)), cat.intId));
+            break;
+          }
+        case 2: // Genres
+          {
+            var links = context.tblTitleGenres.ToList();
+            foreach (var genre in context.tblGenres.ToList().OrderBy(g => g.nvcLocalizedName))
+              items.Add(new CommandItem(string.Format("{0} ({1})", genre.nvcLocalizedName, links.Count(l => l.intGenre == genre.intId)), genre.intId));
+            break;
+          }
+        case 3: // MPAA Ratings
+          {
+            var certifications = context.tblTitles.Where(t => t.intCertification != null).Select(t => t.intCertification.Value).ToList();
+            foreach (var group in certifications.GroupBy(c => c).OrderBy(g => g.Key))
+            {
+              string name = group.Key >= 0 && group.Key < parentalRatings.Count ? parentalRatings[group.Key] : group.Key.ToString();
+              items.Add(new CommandItem(string.Format("{0} ({1})", name, group.Count()), group.Key));
+            }
+            break;
+          }
+        case 4: // Ratings
+          {
+            var ratings = context.tblTitles.Where(t => t.intRating != null).Select(t => t.intRating.Value).ToList();
+            foreach (var group in ratings.GroupBy(r => r).OrderBy(g => g.Key))
+              items.Add(new CommandItem(string.Format("{0} ({1})", group.Key, group.Count()), group.Key));
+            break;
+          }
+        case 5: // Series
+          {
+            // The series is named after the title that holds it; like GetMoviesFromCommand, the count
+            // takes in that title with its linked titles.
+            var holders = context.tblTitleSeries.ToList().GroupBy(s => s.intTitle);
+            var titles = context.tblTitles.ToList();
+            foreach (var holder in holders)
+            {
+              var title = titles.SingleOrDefault(t => t.intId == holder.Key);
+              if (title != null)
+                items.Add(new CommandItem(string.Format("{0} ({1})", title.nvcSortTitle, holder.Select(s => s.intTitleSerie).Distinct().Count() + 1), title.intId));
+            }
+            items = items.OrderBy(i => i.Description).ToList();
+            break;
+          }
+      }
+      return items;
+    }
+
     public List<Movie> GetMoviesFromCommand(int commandId, object data)
     {
       var context = MyMoviesContext;

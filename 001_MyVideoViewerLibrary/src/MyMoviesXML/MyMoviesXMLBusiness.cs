@@ -265,8 +265,8 @@ namespace MyVideoViewerLibrary.MyMoviesXML
             return new List<CommandItem>
             {
                 new CommandItem("Title", (int)FilterType.Title),
-                new CommandItem("Last Added", (int)FilterType.DateAdded),
-                new CommandItem("MPAA Rating", (int)FilterType.Rating),
+                new CommandItem("Last Added", (int)FilterType.LastAdded),
+                new CommandItem("MPAA Rating", (int)FilterType.MPAARating),
                 new CommandItem("Genre", (int)FilterType.Genre),
                 new CommandItem("Release Date", (int)FilterType.ReleaseDate),
                 new CommandItem("Runtime", (int)FilterType.Runtime),
