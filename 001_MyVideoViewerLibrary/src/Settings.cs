@@ -75,9 +75,8 @@ namespace MyVideoViewerLibrary
                         if (File.Exists(ConfigFile))
                         {
                             XmlSerializer deserializer = new XmlSerializer(typeof(Settings));
-                            TextReader textReader = new StreamReader(ConfigFile);
-                            singleSettingsInstance = (Settings)deserializer.Deserialize(textReader);
-                            textReader.Close();
+                            using (TextReader textReader = new StreamReader(ConfigFile))
+                                singleSettingsInstance = (Settings)deserializer.Deserialize(textReader);
                         }
                         else
                             throw new Exception("Config file does not exist.");

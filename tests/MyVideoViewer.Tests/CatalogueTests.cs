@@ -20,6 +20,9 @@ namespace MyVideoViewer.Tests
 
         public CatalogueTests()
         {
+            // The sources name MPAA ratings through MoviesBusiness, whose first use builds the
+            // source of the setting; the default one needs nothing until it is queried.
+            Settings.Default.MovieSource = MovieSource.MyMovies;
             dvdFolder = Path.Combine(folder, "Alien");
             partsFolder = Path.Combine(folder, "Heat");
             Directory.CreateDirectory(Path.Combine(dvdFolder, "VIDEO_TS"));

@@ -40,7 +40,7 @@ namespace MyVideoViewer.Tests
         }
 
         [Fact]
-        public void AnUnreadableFileGivesDefaults()
+        public void AnUnreadableFileGivesDefaultsAndIsSavedOver()
         {
             var saved = File.Exists(Settings.ConfigFile) ? File.ReadAllText(Settings.ConfigFile) : null;
             try
@@ -49,6 +49,10 @@ namespace MyVideoViewer.Tests
                 File.WriteAllText(Settings.ConfigFile, "<Settings><DownloadHD>maybe</DownloadHD>");
                 TestFiles.ForgetLoadedSettings();
                 Assert.False(Settings.Default.DownloadHD);
+                Settings.Default.DownloadHD = true;
+                Settings.Default.Save();
+                TestFiles.ForgetLoadedSettings();
+                Assert.True(Settings.Default.DownloadHD);
             }
             finally
             {
