@@ -14,6 +14,8 @@ using System.Data.Linq;
 namespace TrailersDownloader
 {
     public delegate void DownloaderEvent();
+    public delegate void DownloadProgressChangedEvent(DownloadProgressChangedEventArgs e);
+    public delegate void StatusChangedEvent(string status);
 
     public class Downloader
     {

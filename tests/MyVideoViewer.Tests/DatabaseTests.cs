@@ -7,7 +7,7 @@ using Xunit;
 
 namespace MyVideoViewer.Tests
 {
-    [Collection("SqlServer")]
+    [Collection("StandIns")]
     public class DatabaseTests
     {
         readonly SqlServerFixture server;
@@ -74,14 +74,14 @@ namespace MyVideoViewer.Tests
         public void SimilarTrailersAreUnwatchedFirstAndThenMarkedWatched()
         {
             var db = MyVideoViewerBusiness.VideoViewerContext;
-            var scienceFiction = new Genre { GenreDesc = "Science Fiction" };
+            var thriller = new Genre { GenreDesc = "Thriller" };
             var crime = new Genre { GenreDesc = "Crime" };
-            var fresh = AddTrailer(db, "Fresh", false, scienceFiction, "b.mov", "a.avi");
-            AddTrailer(db, "Seen", true, scienceFiction, "seen.avi");
+            var fresh = AddTrailer(db, "Fresh", false, thriller, "b.mov", "a.avi");
+            AddTrailer(db, "Seen", true, thriller, "seen.avi");
             AddTrailer(db, "Other", false, crime, "other.avi");
             db.SubmitChanges();
-            var movie = new Movie { Title = "Alien" };
-            movie.Genres.Add(new Genre { GenreDesc = "Science-Fiction" });
+            var movie = new Movie { Title = "Se7en" };
+            movie.Genres.Add(new Genre { GenreDesc = "Suspense/Thriller" });
 
             var first = MyVideoViewerBusiness.GetSimilarTrailers(movie, 1);
             Assert.Equal(new[] { Path.Combine(fresh.MovieFolder, "b.mov") }, first);

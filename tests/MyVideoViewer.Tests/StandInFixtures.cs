@@ -49,8 +49,51 @@ namespace MyVideoViewer.Tests
         }
     }
 
-    [CollectionDefinition("SqlServer")]
-    public class SqlServerCollection : ICollectionFixture<SqlServerFixture>
+    /// <summary>
+    /// Starts the web services stand-in on a data folder that the tests fill, and sends this
+    /// process's web calls through it.
+    /// </summary>
+    public class WebServicesFixture : IDisposable
+    {
+        readonly Process proxy;
+        public readonly string Folder = TestFiles.NewFolder();
+
+        public WebServicesFixture()
+        {
+            var start = new ProcessStartInfo("mono", string.Format("WebServices.exe \"{0}\" --port 0", Folder))
+            {
+                WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory,
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+            };
+            proxy = Process.Start(start);
+            var line = proxy.StandardOutput.ReadLine();
+            var address = line == null ? null : System.Text.RegularExpressions.Regex.Match(line, @"http://127\.0\.0\.1:\d+/").Value;
+            if (string.IsNullOrEmpty(address))
+                throw new InvalidOperationException("the web services stand-in did not start: " + line);
+            // It logs each request; the log is read so that the pipe never fills.
+            new System.Threading.Thread(() => { while (proxy.StandardOutput.ReadLine() != null) { } }) { IsBackground = true }.Start();
+            Environment.SetEnvironmentVariable("http_proxy", address);
+        }
+
+        /// <summary>Writes a file that the stand-in serves at http://host/path.</summary>
+        public string Serve(string host, string path, byte[] content)
+        {
+            var file = Path.Combine(Folder, host, path);
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            File.WriteAllBytes(file, content);
+            return "http://" + host + "/" + path;
+        }
+
+        public void Dispose()
+        {
+            if (!proxy.HasExited) proxy.Kill();
+            proxy.Dispose();
+        }
+    }
+
+    [CollectionDefinition("StandIns")]
+    public class StandInsCollection : ICollectionFixture<SqlServerFixture>, ICollectionFixture<WebServicesFixture>
     {
     }
 }
