@@ -136,7 +136,7 @@ namespace MyVideoViewerMCPlugin
                     }
                     break;
 
-                case FilterType.Ratings:
+                case FilterType.MPAARating:
                     var ratingsMoviesGroups = from m in page.Movies
                                               orderby m.Rating, m.Title
                                               group m by m.Rating into ratingsMovie
@@ -168,7 +168,7 @@ namespace MyVideoViewerMCPlugin
                     }
                     break;
 
-                case FilterType.Studios:
+                case FilterType.Studio:
                     var studiosMoviesGroups = from m in page.Movies
                                               orderby m.Studio, m.Title
                                               group m by m.Studio into studioMovie
@@ -184,7 +184,7 @@ namespace MyVideoViewerMCPlugin
                     }
                     break;
 
-                case FilterType.DateAdded:
+                case FilterType.LastAdded:
                     // Groups by calendar day, newest first. Within a day, movies stay ordered by
                     // the full timestamp and then by title. Movies with no date added are left
                     // out.
@@ -217,7 +217,7 @@ namespace MyVideoViewerMCPlugin
                     }
                     break;
 
-                case FilterType.Unwatched:
+                case FilterType.NotWatched:
                     var unwatchedMovies = from m in page.Movies
                                           where m.MovieTitle.Watched == false
                                           orderby m.SortTitle
@@ -228,7 +228,7 @@ namespace MyVideoViewerMCPlugin
                     }
                     break;
 
-                case FilterType.UserRatings:
+                case FilterType.Rating:
                     // Highest personal rating comes first. Unrated movies sort last, form their
                     // own group and get an empty label.
                     var URatingsMoviesGroups = from m in page.Movies

@@ -1,6 +1,6 @@
 using Microsoft.MediaCenter.UI;
 using MyVideoViewerLibrary;
-using MyVideoViewerLibrary.MoviesBusiness;
+using static MyVideoViewerLibrary.MoviesBusiness;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -76,14 +76,14 @@ namespace MyVideoViewerMCPlugin
        {
            ArrayListDataSet dataSet = new ArrayListDataSet(this);
            
-           dataSet.Add(new Filter(this, "Series", (int)FilterType.TvSeries));
-           dataSet.Add(new Filter(this, "Rating", (int)FilterType.TvRating));
-           dataSet.Add(new Filter(this, "TV Rating", (int)FilterType.TvContentRating));
-           dataSet.Add(new Filter(this, "Genre", (int)FilterType.TvGenre));
-           dataSet.Add(new Filter(this, "Runtime", (int)FilterType.ByRuntime));
-           dataSet.Add(new Filter(this, "Day Airs", (int)FilterType.ByAirsDay));
-           dataSet.Add(new Filter(this, "Network", (int)FilterType.ByNetwork));
-           dataSet.Add(new Filter(this, "First Aired Date", (int)FilterType.ByFirstAir));
+           dataSet.Add(new Filter(this, "Series", (int)FilterType.Title));
+           dataSet.Add(new Filter(this, "Rating", (int)FilterType.Rating));
+           dataSet.Add(new Filter(this, "TV Rating", (int)FilterType.MPAARating));
+           dataSet.Add(new Filter(this, "Genre", (int)FilterType.Genre));
+           dataSet.Add(new Filter(this, "Runtime", (int)FilterType.Runtime));
+           dataSet.Add(new Filter(this, "Day Airs", (int)FilterType.DayAirs));
+           dataSet.Add(new Filter(this, "Network", (int)FilterType.Network));
+           dataSet.Add(new Filter(this, "First Aired Date", (int)FilterType.ReleaseDate));
            
            Choice choice = new Choice(this, null, dataSet);
            // The first filter is chosen before the handler is attached and before Filters is
@@ -119,7 +119,7 @@ namespace MyVideoViewerMCPlugin
                 // GroupBy keeps the order in which each key first appears, so groups come out
                 // highest rating first with names in order inside each. Unrated series are not in
                 // this query and are appended afterwards under a "None" heading.
-                case FilterType.TvRating:
+                case FilterType.Rating:
                     var seriesByRating = from s in series
                                          where s.Series.Rating != null
                                          orderby s.Series.Rating descending, s.Series.SortName
@@ -147,7 +147,7 @@ namespace MyVideoViewerMCPlugin
 
                 // Series without a content rating go first, with no heading and empty metadata.
                 // The rated groups follow, sorted by Description.
-                case FilterType.TvContentRating:
+                case FilterType.MPAARating:
 
                     foreach (TVSeries s in from s in series where s.Series.TVContentRating == null orderby s.Series.SortName select s)
                     {
@@ -174,7 +174,7 @@ namespace MyVideoViewerMCPlugin
 
                 // Grouping uses the whole GenresToString text. A series with several genres forms
                 // its own group and does not appear under each single genre.
-                case FilterType.TvGenre:
+                case FilterType.Genre:
                     var seriesByGenre = from s in series orderby s.GenresToString, s.Series.SortName group s by s.GenresToString;
 
                     foreach (var genre in seriesByGenre)
@@ -192,7 +192,7 @@ namespace MyVideoViewerMCPlugin
                 // Groups are keyed on the full FirstAired date, not the year. Two series share a
                 // heading only when they premiered on the same day. Series with no date come
                 // first, with no heading.
-                case FilterType.ByFirstAir:
+                case FilterType.ReleaseDate:
                     foreach (TVSeries s in from s in series where s.Series.FirstAired == null orderby s.Series.SortName select s)
                     {
                         var itemToShow = s;
@@ -215,7 +215,7 @@ namespace MyVideoViewerMCPlugin
 
                 // Series with no Runtime come first, with no heading. The rest are grouped by
                 // exact runtime value, in ascending order.
-                case FilterType.ByRuntime:
+                case FilterType.Runtime:
                     foreach (TVSeries s in from s in series where s.Series.Runtime == null orderby s.Series.SortName select s)
                     {
                         var itemToShow = s;
@@ -241,7 +241,7 @@ namespace MyVideoViewerMCPlugin
 
                 // Series with a null Network come first, with no heading. The rest are grouped by
                 // network name.
-                case FilterType.ByNetwork:
+                case FilterType.Network:
                     // Get all the series without a network
                     foreach (TVSeries s in from s in series where s.Series.Network == null orderby s.Series.SortName select s)
                     {
@@ -268,7 +268,7 @@ namespace MyVideoViewerMCPlugin
                 // A null AirsDayOfWeek sorts first and forms its own group, with a heading whose
                 // text is null. The days sort as text, so they appear alphabetically, not in week
                 // order.
-                case FilterType.ByAirsDay:
+                case FilterType.DayAirs:
                     var seriesByDay = from s in series orderby s.Series.AirsDayOfWeek, s.Series.SortName group s by s.Series.AirsDayOfWeek;
 
                     foreach (var day in seriesByDay)

@@ -141,7 +141,7 @@ namespace MyVideoViewerMCPlugin
                     switch ((int)chosenOption)
                     {
                         case 1:
-                            trailers = (from m in ctx.MovieTrailer_Genres
+                            trailers = (from m in ctx.MovieTrailer_Genres.AsEnumerable()
                                         where m.GenreId == id
                                         orderby m.MovieTrailer.SortTitle
                                         select new Trailer(m.MovieTrailer, 
@@ -149,7 +149,7 @@ namespace MyVideoViewerMCPlugin
                                         m.MovieTrailer.MovieTrailer_Persons)).ToList();
                             break;
                         case 2:
-                            trailers = (from m in ctx.MovieTrailers
+                            trailers = (from m in ctx.MovieTrailers.AsEnumerable()
                                         where m.RatingId == id
                                         orderby m.SortTitle
                                         select new Trailer(m,
@@ -157,7 +157,7 @@ namespace MyVideoViewerMCPlugin
                                         m.MovieTrailer_Persons)).ToList();
                             break;
                         case 3:
-                            trailers = (from m in ctx.MovieTrailers
+                            trailers = (from m in ctx.MovieTrailers.AsEnumerable()
                                         where m.StudioId == id
                                         orderby m.SortTitle
                                         select new Trailer(m,
@@ -171,7 +171,7 @@ namespace MyVideoViewerMCPlugin
                 {
                     if (id == 0)
                     {
-                        var query = from m in ctx.MovieTrailers
+                        var query = from m in ctx.MovieTrailers.AsEnumerable()
                                     orderby m.SortTitle
                                     select new Trailer(m, m.MovieTrailer_Genres, m.MovieTrailer_Persons);
                         Application.Current.GoToGalleryPage(new TrailerGallery(query.ToList()));
