@@ -45,6 +45,14 @@ namespace Microsoft.MediaCenter
             set { position = value; Fire("Position"); }
         }
 
+        /// <summary>A new item starts from its beginning: buffering, then playing.</summary>
+        internal void Start()
+        {
+            position = TimeSpan.Zero;
+            PlayState = PlayState.Buffering;
+            PlayState = PlayState.Playing;
+        }
+
         public event PropertyChangedEventHandler PropertyChanged;
 
         void Fire(string property)
@@ -94,9 +102,7 @@ namespace Microsoft.MediaCenter
         void StartItem()
         {
             MediaMetadata = new Dictionary<string, object> { { "Title", Path.GetFileNameWithoutExtension(CurrentItem) + (playlist ? " (playlist)" : "") } };
-            transport.PlayState = PlayState.Stopped;
-            transport.Position = TimeSpan.Zero;
-            transport.PlayState = PlayState.Playing;
+            transport.Start();
         }
     }
 

@@ -81,7 +81,12 @@ namespace MediaCenterHost
             int n;
             var env = host.MediaCenterEnvironment;
             var transport = env.MediaExperience.Transport;
-            if (int.TryParse(verb, out n)) { ((Command)Content.GetItemForDisplay(n)).Invoke(); return true; }
+            if (int.TryParse(verb, out n))
+            {
+                if (Content == null) { Console.WriteLine("this page has no list of items"); return false; }
+                ((Command)Content.GetItemForDisplay(n)).Invoke();
+                return true;
+            }
             switch (verb)
             {
                 case "": case "show": return true;
