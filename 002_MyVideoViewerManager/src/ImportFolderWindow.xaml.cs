@@ -1,5 +1,6 @@
 using MyVideoViewerLibrary;
 using MyVideoViewerManager.Properties;
+using Settings = MyVideoViewerManager.Properties.Settings;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -9,7 +9,7 @@ using System.Net;
 using System.Runtime.Remoting.Messaging;
 using System.Windows.Media.Imaging;
 using MyVideoViewerLibrary;
-using MyVideoViewerLibrary.MoviesBusiness;
+using static MyVideoViewerLibrary.MoviesBusiness;
 using System.ComponentModel;
 
 namespace MyVideoViewerManager
@@ -19,7 +19,7 @@ namespace MyVideoViewerManager
     /// </summary>
     public partial class MoviesFanartControl : UserControl
     {
-        Movie selectedTitle;
+        MyVideoViewerLibrary.Movie selectedTitle;
 
         /// <summary>
         /// Keyed by the file path to save to, so one movie can queue a poster and a background as
@@ -65,7 +65,7 @@ namespace MyVideoViewerManager
         {
             MyVideoViewerManagerBusiness business = new MyVideoViewerManagerBusiness();
 
-            List<Movie> movies = movieListBox.ItemsSource.Cast<Movie>().ToList();
+            List<MyVideoViewerLibrary.Movie> movies = movieListBox.ItemsSource.Cast<MyVideoViewerLibrary.Movie>().ToList();
                 
             statusControl.SetDisplay(true);
 
@@ -73,7 +73,7 @@ namespace MyVideoViewerManager
             // are not downloaded twice.
             queue.Clear();
 
-            foreach (Movie movie in movies)
+            foreach (MyVideoViewerLibrary.Movie movie in movies)
             {
                 UpdateStatus(string.Format("Checking images for '{0}'", movie.Title));
 
@@ -304,7 +304,7 @@ namespace MyVideoViewerManager
         void movieListBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             // Null when the selection is cleared; the image panel is then hidden.
-            selectedTitle = movieListBox.SelectedValue as Movie;
+            selectedTitle = movieListBox.SelectedValue as MyVideoViewerLibrary.Movie;
 
             if (selectedTitle == null)
                 movieGrid.Visibility = Visibility.Hidden;
@@ -319,7 +319,7 @@ namespace MyVideoViewerManager
         //on control loaded, load movies list
         private void MoviesFanartContrcol_Loaded(object sender, RoutedEventArgs e)
         {
-            List<Movie> movies = MoviesBL.GetMovies();
+            List<MyVideoViewerLibrary.Movie> movies = MoviesBL.GetMovies();
             // The list is sorted by SortTitle rather than by the displayed Title.
             movieListBox.ItemsSource = movies.OrderBy(m => m.SortTitle);
         }

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows;
 using MyVideoViewerLibrary;
 using MyVideoViewerManager.Properties;
+using Settings = MyVideoViewerManager.Properties.Settings;
 
 
 namespace MyVideoViewerManager

@@ -6,6 +6,7 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using MyVideoViewerLibrary;
 using MyVideoViewerManager.Properties;
+using Settings = MyVideoViewerManager.Properties.Settings;
 
 namespace MyVideoViewerManager
 {
