@@ -379,7 +379,7 @@ namespace MyVideoViewerManager
                             genre = new Genre() { GenreDesc = strGenre };
                             Ctx.Genres.InsertOnSubmit(genre);
                         }
-                        var sg = series.Series_Genres != null ? series.Series_Genres.SingleOrDefault(s => s.GenreId == genre.GenreId) : null;
+                        var sg = series.Series_Genres != null ? series.Series_Genres.SingleOrDefault(s => s.Genre == genre) : null;
 
                         if (sg == null)
                         {
@@ -550,7 +550,7 @@ namespace MyVideoViewerManager
                                 Ctx.Persons.InsertOnSubmit(person);
                             }
 
-                            var ep = episode.Episode_Persons.SingleOrDefault(p => p.PersonId == person.PersonId);
+                            var ep = episode.Episode_Persons.SingleOrDefault(p => p.Person == person);
                             if (ep == null)
                             {
                                 ep = new Episode_Person();
@@ -652,7 +652,7 @@ namespace MyVideoViewerManager
                                 Ctx.Colors.InsertOnSubmit(color);
                             }
 
-                            var bc = banner.Banner_Colors.SingleOrDefault(i => i.ColorId == color.ColorId);
+                            var bc = banner.Banner_Colors.SingleOrDefault(i => i.Color == color);
                             if (bc == null)
                             {
                                 bc = new Banner_Color();

@@ -1,6 +1,7 @@
 // Stand-in for the web hosts that the suite calls, not those hosts: an HTTP proxy on 127.0.0.1
 // that answers every request from a data folder laid out by host and path
-// (DATA_FOLDER/www.example.com/path/file), and 404 for anything not there.
+// (DATA_FOLDER/www.example.com/path/file), and 404 for anything not there. The calls of TheTVDB
+// and TheMovieDB are answered by searching that folder's data (TheTvDb.cs, TheMovieDb.cs).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -63,6 +64,17 @@ namespace WebServicesStandIn
         /// <summary>The file for host and path under the data folder, or null when there is none.</summary>
         static byte[] Answer(string folder, Uri uri)
         {
+            var query = new Dictionary<string, string>();
+            foreach (var pair in uri.Query.TrimStart('?').Split(new[] { '&' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                var kv = pair.Split(new[] { '=' }, 2);
+                query[kv[0]] = kv.Length > 1 ? Uri.UnescapeDataString(kv[1].Replace('+', ' ')) : "";
+            }
+            string hostFolder = Path.Combine(folder, uri.Host);
+            if (uri.Host == "www.thetvdb.com" && uri.AbsolutePath.StartsWith("/api/"))
+                return TheTvDb.Answer(hostFolder, uri.AbsolutePath, query);
+            if (uri.Host == "api.themoviedb.org" && uri.AbsolutePath.StartsWith("/2.0/"))
+                return TheMovieDb.Answer(hostFolder, uri.AbsolutePath, query);
             string path = Path.Combine(folder, uri.Host, Uri.UnescapeDataString(uri.AbsolutePath).TrimStart('/'));
             if (!Path.GetFullPath(path).StartsWith(folder)) return null;
             return File.Exists(path) ? File.ReadAllBytes(path) : null;

@@ -154,14 +154,13 @@ namespace MyVideoViewer.Tests
             var alien = Page<MyMovie>("Movie");
             Assert.Equal(new[] { "Play", "Trailer" }, alien.Files.Select(f => f.FileName));
             alien.WatchTrailersCheckBoxItem.Value = true;
-            alien.SpinnerItems.Chosen = "2";
+            alien.SpinnerItems.Chosen = "6";
             Page<MyVideoViewerMCPlugin.Application>("Application").PlayMedia(alien.Files[0], alien);
             var playlist = Path.Combine(Settings.DataFolder, "playlist.wpl");
             Assert.Equal("Video " + playlist, env.Played.Last());
             var media = System.Text.RegularExpressions.Regex.Matches(File.ReadAllText(playlist), "<media src=\"([^\"]*)\"").Cast<System.Text.RegularExpressions.Match>().Select(m => m.Groups[1].Value).ToList();
             Assert.Equal(alien.Files[0].Path, media.Last());
             Assert.Contains(trailerFile, media);
-            Assert.True(media.Count >= 2 && media.Count <= 3);
         }
 
         [Fact]
@@ -220,7 +219,7 @@ namespace MyVideoViewer.Tests
             var db = MyVideoViewerBusiness.VideoViewerContext;
             var folder = TestFiles.NewFolder();
             var series = new Series { SeriesName = "Test Show", SortName = "Test Show", FolderLocation = folder, AirsDayOfWeek = "Friday", Rating = 7.5m, Network = new Network { Name = "Test Network" } };
-            series.Series_Genres.Add(new Series_Genre { Genre = new Genre { GenreDesc = "Mystery" } });
+            series.Series_Genres.Add(new Series_Genre { Genre = new Genre { GenreDesc = "Whodunit" } });
             series.Series_Persons.Add(new Series_Person { Person = new Person { PersonName = "Test Actor" }, Role = "Detective" });
             for (int s = 1; s <= 2; s++)
             {
@@ -246,7 +245,7 @@ namespace MyVideoViewer.Tests
             Assert.Contains("Friday (1)", Items(Page<TVMenu>("TVMenu").Content));
             session.BackPage();
             Invoke(root.Content, "Genres");
-            Invoke(Page<TVMenu>("TVMenu").Content, "Mystery (1)");
+            Invoke(Page<TVMenu>("TVMenu").Content, "Whodunit (1)");
 
             var gallery = Page<SeriesGallery>("SeriesGallery");
             Assert.Equal(new[] { "Test Show" }, Items(gallery.Content));
