@@ -138,6 +138,8 @@ namespace MyVideoViewerMCPlugin
                 if (chosenOption != null)
                 {
                     List<Trailer> trailers = new List<Trailer>();
+                    // The rows are read first and the Trailer objects built in memory: under Mono,
+                    // LINQ to SQL hands a constructor taking an entity and its sets the wrong arguments.
                     switch ((int)chosenOption)
                     {
                         case 1:
