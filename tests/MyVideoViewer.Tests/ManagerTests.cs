@@ -138,11 +138,10 @@ namespace MyVideoViewer.Tests
             Assert.True(File.Exists(Path.Combine(folder, "Season 1", "s01e01.mkv")));
             ManagerSettings.Default.RenameFile = true;
             ManagerSettings.Default.RenameFormat = "{0} {1}x{3:00} {2}";
-            var renamed = TestFiles.Touch(TestFiles.NewFolder(), "4.avi");
+            var renamed = TestFiles.Touch(TestFiles.NewFolder(), "02.avi");
             season = series.Seasons.Single(s => s.SeasonNumber == 2);
-            File.Move(renamed, Path.Combine(Path.GetDirectoryName(renamed), "02.avi"));
-            bl.AddFilesToSeries(new[] { Path.Combine(Path.GetDirectoryName(renamed), "02.avi") }, ref series, ref season);
-            Assert.False(File.Exists(Path.Combine(Path.GetDirectoryName(renamed), "02.avi")));
+            bl.AddFilesToSeries(new[] { renamed }, ref series, ref season);
+            Assert.False(File.Exists(renamed));
             Assert.Equal(Path.Combine(folder, "Season 2", "Lost 2x02 Part 2.2.avi"), series.Episodes.Single(e => e.SeasonNumber == 2 && e.EpisodeNumber == 2).FileLocation);
 
             Assert.Contains(bl.GetSeries(), s => s.SeriesName == "Lost");
