@@ -101,6 +101,8 @@ namespace MyVideoViewerManager
                 {
                     AddFile(filename);
                 }
+                // Handled here, so the season window's drop does not import the same files again.
+                e.Handled = true;
             }
         }
 

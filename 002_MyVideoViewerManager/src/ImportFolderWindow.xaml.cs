@@ -137,7 +137,8 @@ namespace MyVideoViewerManager
             List<Series> s = bl.SearchForSeries(folder.Name);
             if (s.Count == 0)
             {
-                // No match, let the user do it themselves
+                // No match, let the user do it themselves; go on with the next folder
+                ProcessQueue();
             }
             else if (s.Count == 1)
             {

@@ -118,6 +118,7 @@ namespace MyVideoViewerManager
             {
                 MessageBox.Show("Please run the configuration utility before continuing.");
                 this.Close();
+                return;
             }
 
             // On first run, with no language chosen, settings open modally before series are

@@ -65,7 +65,8 @@ namespace MyVideoViewerManager
         {
             MyVideoViewerManagerBusiness business = new MyVideoViewerManagerBusiness();
 
-            List<MyVideoViewerLibrary.Movie> movies = movieListBox.ItemsSource.Cast<MyVideoViewerLibrary.Movie>().ToList();
+            // The list belongs to the window's thread, so it is read there.
+            List<MyVideoViewerLibrary.Movie> movies = Dispatcher.Invoke(() => movieListBox.ItemsSource.Cast<MyVideoViewerLibrary.Movie>().ToList());
                 
             statusControl.SetDisplay(true);
 

@@ -28,6 +28,8 @@ namespace MyVideoViewerManager
             set
             {
                 series = value;
+                // Cleared first, so setting the same series again refreshes every binding.
+                DataContext = null;
                 DataContext = series;
                 mainGrid.Visibility = series == null ? Visibility.Hidden : Visibility.Visible;
                 if (series != null)

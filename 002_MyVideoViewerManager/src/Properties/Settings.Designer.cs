@@ -38,7 +38,7 @@ namespace MyVideoViewerManager.Properties {
         /// </summary>
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://www.google.com/search?q={0}+s{1:00}e{3:00}+{2}")]
         public string EpisodeSearchString {
             get {
                 return ((string)(this["EpisodeSearchString"]));
