@@ -202,13 +202,21 @@ namespace Microsoft.MediaCenter.Hosting
 
         static string Markup(string source)
         {
+            var value = Resource(source);
+            return value as string ?? System.Text.Encoding.UTF8.GetString((byte[])value);
+        }
+
+        /// <summary>The resource that a resx://Assembly/ResourceSet/Name address names (a page or
+        /// an image); throws when there is none.</summary>
+        internal static object Resource(string source)
+        {
             var m = Regex.Match(source ?? "", "^resx://([^/]+)/([^/]+)/(.+)$");
-            if (!m.Success) throw new ArgumentException("not a resx:// page address: " + source);
+            if (!m.Success) throw new ArgumentException("not a resx:// address: " + source);
             var assembly = AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(a => a.GetName().Name == m.Groups[1].Value)
                 ?? Assembly.Load(m.Groups[1].Value);
             var value = new ResourceManager(m.Groups[2].Value, assembly).GetObject(m.Groups[3].Value);
-            if (value == null) throw new InvalidOperationException("no page " + m.Groups[3].Value + " in " + m.Groups[2].Value);
-            return value as string ?? System.Text.Encoding.UTF8.GetString((byte[])value);
+            if (value == null) throw new InvalidOperationException("no resource " + m.Groups[3].Value + " in " + m.Groups[2].Value);
+            return value;
         }
     }
 }

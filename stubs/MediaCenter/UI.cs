@@ -142,12 +142,14 @@ namespace Microsoft.MediaCenter.UI
         }
     }
 
-    /// <summary>An image by its address (file://, resx:// or http://).</summary>
+    /// <summary>An image by its address (file://, resx:// or http://); a resx:// address must name
+    /// one of the add-in's resources.</summary>
     public class Image
     {
         public Image(string source)
         {
             if (string.IsNullOrEmpty(source)) throw new ArgumentException("an image needs an address");
+            if (source.StartsWith("resx://")) Microsoft.MediaCenter.Hosting.HistoryOrientedPageSession.Resource(source);
             Source = source;
         }
 

@@ -13,14 +13,14 @@ namespace MyVideoViewer.Tests
 {
     /// <summary>
     /// The Media Center add-in, launched as Media Center launches it and driven through the
-    /// stand-in's objects the way the pages' markup and the remote drive them.
+    /// stand-in host's commands, each of which acts only where the page's markup offers it.
     /// </summary>
     [Collection("StandIns")]
     public class AddInTests
     {
         readonly SqlServerFixture server;
         HistoryOrientedPageSession session;
-        readonly AddInHost host = new AddInHost();
+        readonly AddInHost host;
 
         public AddInTests(SqlServerFixture server)
         {
@@ -30,7 +30,7 @@ namespace MyVideoViewer.Tests
             HistoryOrientedPageSession.PageChanged += keep;
             try
             {
-                new MyAddIn().Launch(host);
+                host = MediaCenterHost.Program.Launch(new MyAddIn());
             }
             finally
             {
@@ -52,9 +52,15 @@ namespace MyVideoViewer.Tests
             content.Cast<Command>().Single(c => c.Description == description).Invoke();
         }
 
+        /// <summary>A command of the host, which the current page must offer.</summary>
+        static void Run(string command)
+        {
+            Assert.True(MediaCenterHost.Program.Run(command), command);
+        }
+
         static void Choose(Choice filters, string description)
         {
-            filters.Chosen = filters.Options.Cast<ModelItem>().Single(f => f.Description == description);
+            Run("filter " + filters.Options.Cast<ModelItem>().ToList().FindIndex(f => f.Description == description));
         }
 
         static VideoViewer FreshVideoViewer()
@@ -69,21 +75,28 @@ namespace MyVideoViewer.Tests
             Assert.Contains("<UI Name=\"Menu\">", session.CurrentPage.Markup);
             var menu = Page<MainMenu>("MainMenu");
             Assert.Equal(new[] { "Movies", "Trailers", "TV Shows" }, Items(menu.Content));
+            Run("type tv");
+            Assert.Equal(2, menu.Index.Value);
             foreach (var entry in new[] { "Movies:MovieMenu", "Trailers:TrailerMenu", "TV Shows:TVMenu" })
             {
                 Invoke(menu.Content, entry.Split(':')[0]);
                 Assert.Equal(entry.Split(':')[1], PageName);
                 Assert.True(session.BackPage());
             }
-            Assert.Throws<InvalidOperationException>(() => session.GoToPage("resx://MyVideoViewerMCPlugin/MyVideoViewerMCPlugin.Resources/NoSuchPage", null));
         }
 
         [Fact]
         public void MoviesMenusLeadToAGalleryWithFiltersItemSizeAndJumpInList()
         {
+            // The item size starts from no settings file, and is read back as the add-in loads it.
+            File.Delete(MySettings.SettingsFile);
+            var cached = typeof(MySettings).GetField("defaultInstance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+            cached.SetValue(null, null);
             Invoke(Page<MainMenu>("MainMenu").Content, "Movies");
             var root = Page<MovieMenu>("MovieMenu");
             Assert.Equal(new[] { "All Titles", "Categories", "Genres", "MPAA Ratings", "Ratings", "Series" }, Items(root.Content));
+            Run("type g");
+            Assert.Equal(2, root.Index.Value);
             Invoke(root.Content, "Genres");
             var genres = Page<MovieMenu>("MovieMenu");
             Assert.Equal(new[] { "Crime (1)", "Horror (1)", "Science-Fiction (2)" }, Items(genres.Content));
@@ -100,11 +113,19 @@ namespace MyVideoViewer.Tests
             Choose(gallery.Filters, "MPAA Rating");
             Assert.Equal("R", ((ThumbnailCommand)gallery.Content[0]).Metadata);
 
-            gallery.ChangeItemSize("Large");
+            Assert.Equal(GalleryItemSize.Medium, gallery.ItemSize);
+            Run("size Large");
             Assert.Equal(GalleryItemSize.Large, gallery.ItemSize);
-            Assert.Contains("<MoviesItemSize>Large</MoviesItemSize>", File.ReadAllText(MySettings.SettingsFile));
-            Assert.Equal(1, gallery.JumpTo("aliens"));
-            Assert.Equal(0, gallery.JumpTo("alx"));
+            cached.SetValue(null, null);
+            Assert.Equal("Large", MySettings.Default.MoviesItemSize);
+
+            Run("type aliens");
+            Assert.Equal(1, gallery.Index.Value);
+            Assert.Equal("Aliens", gallery.CurrentMovie.Title);
+            Run("type alx");
+            Assert.Equal("Alien", gallery.CurrentMovie.Title);
+            Run("focus 1");
+            Assert.Equal("Aliens", gallery.CurrentMovie.Title);
 
             session.BackPage();
             session.BackPage();
@@ -127,13 +148,13 @@ namespace MyVideoViewer.Tests
             var movie = OpenMovie("Aliens");
             Assert.Equal(new[] { "Part 1", "Part 2" }, movie.Files.Select(f => f.FileName));
             Assert.False(movie.CheckBoxItem.Value);
-            movie.CheckBoxItem.Value = true;
+            Run("watched on");
             using (var check = new MyVideoViewerLibrary.MyMovies.MyMoviesDataContext(Settings.Default.MyMoviesConnectionString))
                 Assert.True(check.tblTitles.Single(t => t.intId == 2).bitWatched);
 
             var env = host.MediaCenterEnvironment;
             MyVideoViewerBusiness.SetPlaybackTime(movie.Files[0].Path, 125);
-            Page<MyVideoViewerMCPlugin.Application>("Application").PlayMedia(movie.Files[0], movie);
+            Run("play 0");
             Assert.Equal("Video " + movie.Files[0].Path, env.Played.Last());
             Assert.Equal("Resume playback at 0:02:05?", env.Dialogs.Single().Text);
             env.AnswerDialog(0);
@@ -153,9 +174,9 @@ namespace MyVideoViewer.Tests
             Invoke(Page<MovieGallery>("MovieGallery").Content, "Alien");
             var alien = Page<MyMovie>("Movie");
             Assert.Equal(new[] { "Play", "Trailer" }, alien.Files.Select(f => f.FileName));
-            alien.WatchTrailersCheckBoxItem.Value = true;
-            alien.SpinnerItems.Chosen = "6";
-            Page<MyVideoViewerMCPlugin.Application>("Application").PlayMedia(alien.Files[0], alien);
+            Run("previews on");
+            Run("previews 6");
+            Run("play 0");
             var playlist = Path.Combine(Settings.DataFolder, "playlist.wpl");
             Assert.Equal("Video " + playlist, env.Played.Last());
             var media = System.Text.RegularExpressions.Regex.Matches(File.ReadAllText(playlist), "<media src=\"([^\"]*)\"").Cast<System.Text.RegularExpressions.Match>().Select(m => m.Groups[1].Value).ToList();
@@ -184,6 +205,8 @@ namespace MyVideoViewer.Tests
             Invoke(Page<MainMenu>("MainMenu").Content, "Trailers");
             var root = Page<TrailerMenu>("TrailerMenu");
             Assert.Equal(new[] { "All Titles", "Genres", "MPAA Ratings", "Studios", "Play Random" }, Items(root.Content));
+            Run("type s");
+            Assert.Equal(3, root.Index.Value);
             Invoke(root.Content, "Genres");
             Assert.Contains("Western (2)", Items(Page<TrailerMenu>("TrailerMenu").Content));
             session.BackPage();
@@ -198,6 +221,11 @@ namespace MyVideoViewer.Tests
             Assert.Equal(new[] { "Tombstone", "Unforgiven" }, Items(gallery.Content).OrderBy(t => t));
             Choose(gallery.Filters, "Genre");
             Assert.Equal("Western", ((ThumbnailCommand)gallery.Content[0]).Metadata);
+            Run("focus 0");
+            Run("type u");
+            Assert.Equal("Unforgiven", gallery.CurrentTrailer.Title);
+            Run("size Small");
+            Assert.Equal(GalleryItemSize.Small, gallery.ItemSize);
             var env = host.MediaCenterEnvironment;
             Choose(gallery.Filters, "Play Random");
             Assert.Contains(env.Played.Last().Substring("Video ".Length), files);
@@ -208,9 +236,11 @@ namespace MyVideoViewer.Tests
             var details = Page<Trailer>("Movie");
             Assert.Equal("Watch", details.Files.Single().FileName);
             Assert.Equal("Test Studio", details.Studio);
-            details.CheckBoxItem.Value = true;
+            Run("watched on");
             using (var check = FreshVideoViewer())
                 Assert.True(check.MovieTrailers.Single(t => t.Title == "Tombstone").Watched);
+            Run("play 0");
+            Assert.Equal("Video " + files[1], env.Played.Last());
         }
 
         [Fact]
@@ -238,6 +268,8 @@ namespace MyVideoViewer.Tests
             Invoke(Page<MainMenu>("MainMenu").Content, "TV Shows");
             var root = Page<TVMenu>("TVMenu");
             Assert.Equal(new[] { "All Titles", "Genres", "Ratings", "TV Ratings", "Network", "Day Airs" }, Items(root.Content));
+            Run("type d");
+            Assert.Equal(5, root.Index.Value);
             Invoke(root.Content, "Network");
             Assert.Contains("Test Network (1)", Items(Page<TVMenu>("TVMenu").Content));
             session.BackPage();
@@ -251,18 +283,27 @@ namespace MyVideoViewer.Tests
             Assert.Equal(new[] { "Test Show" }, Items(gallery.Content));
             Choose(gallery.Filters, "Rating");
             Assert.Equal("7.5", ((ThumbnailCommand)gallery.Content[0]).Metadata);
+            Run("focus 0");
+            Assert.Equal("Test Show", gallery.CurrentSeries.Series.SeriesName);
             Invoke(gallery.Content, "Test Show");
 
             Assert.Equal("SeasonGallery", PageName);
             var seasons = Page<SeasonGallery>("SeasonGallery");
             Assert.Equal(new[] { "Season 1", "Season 2", "Actors" }, Items(seasons.Content));
+            Run("focus 1");
+            Assert.Equal(2, seasons.CurrentSeason.SeasonNumber);
+            Assert.False(MediaCenterHost.Program.Run("size Large"));
+            Assert.False(MediaCenterHost.Program.Run("filter 0"));
             Invoke(seasons.Content, "Actors");
-            Assert.Equal("Test Actor as Detective", ((TVActor)((ThumbnailCommand)Page<ActorsGallery>("ActorsGallery").Content[0]).Data).ActorDescription);
+            Run("focus 0");
+            Assert.Equal("Test Actor as Detective", Page<ActorsGallery>("ActorsGallery").CurrentActor.ActorDescription);
             session.BackPage();
             Invoke(seasons.Content, "Season 2");
 
             var episodes = Page<EpisodeGallery>("EpisodeGallery");
             Assert.Equal(new[] { "1 - Part 1", "2 - Part 2" }, Items(episodes.Content));
+            Run("type 2");
+            Assert.Equal(2, episodes.CurrentEpisode.Episode.EpisodeNumber);
             Invoke(episodes.Content, "2 - Part 2");
             Assert.EndsWith("show s02e02.avi", host.MediaCenterEnvironment.Played.Last());
             Choose(episodes.Filters, "Not Watched");

@@ -1,13 +1,14 @@
 // Stand-in for Windows Media Center: a console host that loads the add-in, calls Initialize and
 // Launch, prints the current page and its items, and takes typed commands for what a user does
-// with the remote. It also does what the pages' markup does at run time: it gives a page its
-// Index, tells an item when it has the focus, and changes a gallery's item size.
+// with the remote. It renders no markup, but each command that stands for an interaction of a page
+// acts only where the page's markup offers it (Offers), and then does what that markup does.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Xml.Linq;
 using Microsoft.MediaCenter;
 using Microsoft.MediaCenter.Hosting;
 using Microsoft.MediaCenter.UI;
@@ -29,10 +30,7 @@ namespace MediaCenterHost
             var assembly = Assembly.LoadFrom(path);
             var type = assembly.GetTypes().First(t => typeof(IAddInEntryPoint).IsAssignableFrom(t) && !t.IsAbstract);
             var addIn = Activator.CreateInstance(type);
-            HistoryOrientedPageSession.PageChanged += s => session = s;
-            host = new AddInHost();
-            ((IAddInModule)addIn).Initialize(new Dictionary<string, object>(), new Dictionary<string, object>());
-            ((IAddInEntryPoint)addIn).Launch(host);
+            Launch(addIn);
             Console.WriteLine(Help);
             Show();
             string line;
@@ -51,6 +49,26 @@ namespace MediaCenterHost
             return 0;
         }
 
+        /// <summary>Launches the add-in in a new host, as Media Center does.</summary>
+        public static AddInHost Launch(object addIn)
+        {
+            HistoryOrientedPageSession.PageChanged -= PageChanged;
+            HistoryOrientedPageSession.PageChanged += PageChanged;
+            host = new AddInHost();
+            ((IAddInModule)addIn).Initialize(new Dictionary<string, object>(), new Dictionary<string, object>());
+            ((IAddInEntryPoint)addIn).Launch(host);
+            return host;
+        }
+
+        /// <summary>Keeps the session, and gives a page that has none the Index that its markup's
+        /// Default rule gives it.</summary>
+        static void PageChanged(HistoryOrientedPageSession s)
+        {
+            session = s;
+            if (Model.GetType().GetProperty("Index") != null && Property(Model, "Index") == null && Offers(null, "Target=\"[{0}.Index]\""))
+                SetProperty(Model, "Index", new IntRangedValue());
+        }
+
         static string Prompt()
         {
             Console.Write("> ");
@@ -60,6 +78,42 @@ namespace MediaCenterHost
         static IDictionary<string, object> Data { get { return session.CurrentPage.Data; } }
 
         static object Model { get { return Data.Values.Last(); } }
+
+        /// <summary>The name that the page's markup gives its model.</summary>
+        static string ModelName { get { return Data.Keys.Last(); } }
+
+        /// <summary>
+        /// Whether the current page's markup offers an interaction: for each attribute given, as
+        /// Name="value" with {0} for the model's name, an element that has it and that no Visible
+        /// binding of its own or of a parent hides. Says so when it is not offered (what == null:
+        /// silently).
+        /// </summary>
+        static bool Offers(string what, params string[] attributes)
+        {
+            var markup = XDocument.Parse(session.CurrentPage.Markup);
+            foreach (var attribute in attributes)
+            {
+                var pair = string.Format(attribute, ModelName).Split(new[] { '=' }, 2);
+                var element = markup.Descendants().FirstOrDefault(e => (string)e.Attribute(pair[0]) == pair[1].Trim('"'));
+                if (element == null || element.AncestorsAndSelf().Any(e => e.Attribute("Visible") != null && !Equals(Resolve(e.Attribute("Visible").Value), true)))
+                {
+                    if (what != null) Console.WriteLine("this page does not offer " + what);
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        /// <summary>The value of a binding such as [Movie.ShowWatched] from the page's data.</summary>
+        static object Resolve(string binding)
+        {
+            var names = binding.Trim('[', ']').Split('.');
+            object value;
+            Data.TryGetValue(names[0], out value);
+            foreach (var name in names.Skip(1))
+                value = value == null ? null : Property(value, name);
+            return value;
+        }
 
         static object Property(object o, string name)
         {
@@ -74,7 +128,8 @@ namespace MediaCenterHost
 
         static VirtualList Content { get { return (VirtualList)Property(Model, "Content"); } }
 
-        static bool Run(string line)
+        /// <summary>Runs one command; true when the page is to be shown again.</summary>
+        public static bool Run(string line)
         {
             var words = line.Split(new[] { ' ' }, 2);
             string verb = words[0], rest = words.Length > 1 ? words[1] : "";
@@ -92,27 +147,48 @@ namespace MediaCenterHost
                 case "": case "show": return true;
                 case "help": Console.WriteLine(Help); return false;
                 case "back": if (!session.BackPage()) Console.WriteLine("no page to go back to"); return true;
-                case "focus": Focus(int.Parse(rest)); return true;
+                case "focus": return Focus(int.Parse(rest));
                 case "filter":
+                    if (!Offers("a filter choice", "Filters=\"[{0}.Filters]\"", "Target=\"[Filters.Chosen]\"")) return false;
                     var filters = (Choice)Property(Model, "Filters");
                     filters.Chosen = filters.Options[int.Parse(rest)];
                     return true;
-                case "size": Model.GetType().GetMethod("ChangeItemSize").Invoke(Model, new object[] { rest }); return true;
-                case "type":
-                    SetProperty(Model, "JILDisplayValue", rest);
-                    int offset = (int)Property(Model, "JILindex");
-                    Focus(((IntRangedValue)Property(Model, "Index")).Value + offset);
-                    SetProperty(Model, "JILindex", 0);
+                case "size":
+                    if (!Offers("the item size " + rest, "Page=\"[{0}]\"", "Size=\"" + rest + "\"", "Target=\"[Page.ChangeItemSize]\"")) return false;
+                    Model.GetType().GetMethod("ChangeItemSize").Invoke(Model, new object[] { rest });
                     return true;
-                case "watched": ((BooleanChoice)Property(Data["Movie"], "CheckBoxItem")).Value = rest == "on"; return true;
+                case "type":
+                    // The typing handler fills JILtext; the rules copy it to JILDisplayValue, scroll
+                    // by JILindex, and submit the text when the typing stops.
+                    if (!Offers("jump in list", "Source=\"[{0}.JILtext]\"", "Target=\"[{0}.JILDisplayValue]\"", "Source=\"[{0}.JILindex]\"", "Target=\"[{0}.JILtext.Submit]\"")) return false;
+                    var text = (EditableText)Property(Model, "JILtext");
+                    text.Value = rest;
+                    SetProperty(Model, "JILDisplayValue", text.Value);
+                    int offset = (int)Property(Model, "JILindex");
+                    if (offset != 0) Focus(((IntRangedValue)Property(Model, "Index")).Value + offset);
+                    SetProperty(Model, "JILindex", 0);
+                    text.Submit();
+                    return true;
+                case "watched":
+                    if (!Offers("the watched box", "Model=\"[Movie.CheckBoxItem]\"", "Target=\"[Model.Value]\"")) return false;
+                    ((BooleanChoice)Property(Data["Movie"], "CheckBoxItem")).Value = rest == "on";
+                    return true;
                 case "previews":
-                    if (rest == "on" || rest == "off") ((BooleanChoice)Property(Data["Movie"], "WatchTrailersCheckBoxItem")).Value = rest == "on";
-                    else { var spinner = (Choice)Property(Data["Movie"], "SpinnerItems"); spinner.Chosen = spinner.Options.Cast<object>().First(o => o.ToString() == rest); }
+                    if (rest == "on" || rest == "off")
+                    {
+                        if (!Offers("the previews box", "Model=\"[Movie.WatchTrailersCheckBoxItem]\"", "Target=\"[Model.Value]\"")) return false;
+                        ((BooleanChoice)Property(Data["Movie"], "WatchTrailersCheckBoxItem")).Value = rest == "on";
+                    }
+                    else
+                    {
+                        if (!Offers("a number of previews", "Choice=\"[Movie.SpinnerItems]\"", "Target=\"[Choice.Chosen]\"")) return false;
+                        var spinner = (Choice)Property(Data["Movie"], "SpinnerItems");
+                        spinner.Chosen = spinner.Options.Cast<object>().First(o => o.ToString() == rest);
+                    }
                     return true;
                 case "play":
-                    var movie = Data["Movie"];
-                    var file = ((IList)Property(movie, "Files"))[int.Parse(rest)];
-                    Data["Application"].GetType().GetMethod("PlayMedia", new[] { file.GetType(), movie.GetType() }).Invoke(Data["Application"], new[] { file, movie });
+                    if (!Offers("files to play", "File=\"[RepeatedItem!a:MediaFile]\"", "Target=\"[Application.PlayMedia]\"")) return false;
+                    Play(int.Parse(rest));
                     return true;
                 case "answer": env.AnswerDialog(int.Parse(rest)); return true;
                 case "playing": transport.PlayState = PlayState.Playing; return true;
@@ -124,13 +200,29 @@ namespace MediaCenterHost
             }
         }
 
-        /// <summary>Moves the focus to item n, as the gallery markup does when an item is focused.</summary>
-        static void Focus(int n)
+        /// <summary>Moves the focus to item n: the item's markup writes its index to the page's
+        /// Index and, for a gallery item, calls its SetThumbnailFocus.</summary>
+        static bool Focus(int n)
         {
-            ((IntRangedValue)Property(Model, "Index")).Value = n;
+            if (!Offers("focus", "FocusIndex=\"[{0}.Index]\"", "Target=\"[FocusIndex.Value]\"")) return false;
             var item = Content.GetItemForDisplay(n);
             var setFocus = item.GetType().GetMethod("SetThumbnailFocus");
+            if (setFocus != null && !Offers("focus", "Target=\"[Item.SetThumbnailFocus]\"")) return false;
+            ((IntRangedValue)Property(Model, "Index")).Value = n;
             if (setFocus != null) setFocus.Invoke(item, null);
+            return true;
+        }
+
+        /// <summary>Plays file n of a details page through the PlayMedia whose parameters the
+        /// markup's Invoke names: the file, then the page's movie or trailer.</summary>
+        static void Play(int n)
+        {
+            var invoke = XDocument.Parse(session.CurrentPage.Markup).Descendants().First(e => (string)e.Attribute("Target") == "[Application.PlayMedia]");
+            var parameters = invoke.Attributes().Where(a => a.Name != "Target").Select(a => a.Name.LocalName).ToList();
+            var application = Data["Application"];
+            var playMedia = application.GetType().GetMethods().First(m => m.Name == "PlayMedia" && m.GetParameters().Select(p => p.Name).SequenceEqual(parameters));
+            var file = ((IList)Property(Data["Movie"], "Files"))[n];
+            playMedia.Invoke(application, new[] { file, Data["Movie"] }.Take(parameters.Count).ToArray());
         }
 
         static void Show()
@@ -138,8 +230,6 @@ namespace MediaCenterHost
             var page = session.CurrentPage;
             Console.WriteLine();
             Console.WriteLine("== page {0} ==", page.Source.Substring(page.Source.LastIndexOf('/') + 1));
-            if (Property(Model, "Index") == null && Model.GetType().GetProperty("Index") != null)
-                SetProperty(Model, "Index", new IntRangedValue());
             var description = Property(Model, "Description");
             if (description != null) Console.WriteLine(description);
             var filters = Property(Model, "Filters") as Choice;
@@ -151,7 +241,8 @@ namespace MediaCenterHost
             else
             {
                 var content = Content;
-                int focus = ((IntRangedValue)Property(Model, "Index")).Value;
+                var index = Property(Model, "Index") as IntRangedValue;
+                int focus = index == null ? -1 : index.Value;
                 for (int i = 0; i < content.Count; i++)
                 {
                     var item = (ModelItem)content.GetItemForDisplay(i);
