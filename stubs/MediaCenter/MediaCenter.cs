@@ -12,12 +12,12 @@ using Microsoft.MediaCenter.UI;
 
 namespace Microsoft.MediaCenter
 {
-    public enum MediaType { Audio, Video, Dvd, Radio, TV, Dvr }
+    public enum MediaType { Video, Dvd }
 
-    public enum PlayState { Undefined, Stopped, Paused, Playing, Buffering, Finished }
+    public enum PlayState { Undefined, Stopped, Paused, Playing, Buffering }
 
-    /// <summary>Standard answers; the n-th custom button of a dialog answers 100 + n.</summary>
-    public enum DialogResult { None = 0, Ok = 1, Cancel = 2, Yes = 4, No = 8, Timeout = 16 }
+    /// <summary>The n-th custom button of a dialog answers 100 + n.</summary>
+    public enum DialogResult { }
 
     public delegate void DialogClosedCallback(DialogResult result);
 
@@ -76,11 +76,9 @@ namespace Microsoft.MediaCenter
 
         public IDictionary<string, object> MediaMetadata { get; private set; }
 
-        public bool IsFullScreen { get; private set; }
-
         public string CurrentItem { get { return current < items.Count ? items[current] : null; } }
 
-        public void GoToFullScreen() { IsFullScreen = true; }
+        public void GoToFullScreen() { }
 
         internal void Play(string media)
         {
@@ -181,8 +179,6 @@ namespace Microsoft.MediaCenter.Hosting
         public static event Action<HistoryOrientedPageSession> PageChanged;
 
         public Page CurrentPage { get; private set; }
-
-        public int BackCount { get { return back.Count; } }
 
         public void GoToPage(string source, IDictionary<string, object> uiProperties)
         {

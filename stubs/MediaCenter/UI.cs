@@ -160,8 +160,6 @@ namespace Microsoft.MediaCenter.UI
 
     public class ArrayListDataSet : ArrayList
     {
-        public ArrayListDataSet() { }
-
         public ArrayListDataSet(IModelItemOwner owner) { Owner = owner; }
 
         public IModelItemOwner Owner { get; private set; }
@@ -179,8 +177,6 @@ namespace Microsoft.MediaCenter.UI
     {
         readonly List<object> items = new List<object>();
         readonly HashSet<int> completed = new HashSet<int>();
-
-        public VirtualList() { }
 
         public VirtualList(IModelItemOwner owner) : base(owner) { }
 

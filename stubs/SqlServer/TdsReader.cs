@@ -79,28 +79,6 @@ namespace SqlServerStandIn
                         uint ticks = (uint)Int();
                         return new DateTime(1900, 1, 1).AddDays(days).AddMilliseconds(Math.Round(ticks * 10 / 3.0));
                     }
-                case 0x28: // DATEN
-                    {
-                        int n = Byte();
-                        return n == 0 ? null : (object)new DateTime(1, 1, 1).AddDays(ThreeBytes());
-                    }
-                case 0x2A: // DATETIME2N
-                    {
-                        int scale = Byte();
-                        int n = Byte();
-                        if (n == 0) return null;
-                        var time = Bytes(n - 3);
-                        long units = 0;
-                        for (int i = time.Length - 1; i >= 0; i--) units = (units << 8) | time[i];
-                        long ticks = units * (long)Math.Pow(10, 7 - scale);
-                        return new DateTime(1, 1, 1).AddDays(ThreeBytes()).AddTicks(ticks);
-                    }
-                case 0x24: // GUIDN
-                    {
-                        Byte();
-                        int n = Byte();
-                        return n == 0 ? null : new Guid(Bytes(16)).ToString();
-                    }
                 case 0xE7: // NVARCHAR
                 case 0xEF: // NCHAR
                     {
@@ -137,12 +115,6 @@ namespace SqlServerStandIn
                 default:
                     throw new InvalidDataException(string.Format("parameter type 0x{0:X2} is not handled", type));
             }
-        }
-
-        int ThreeBytes()
-        {
-            var b = Bytes(3);
-            return b[0] | (b[1] << 8) | (b[2] << 16);
         }
 
         byte[] ShortBytes()

@@ -54,7 +54,7 @@ namespace WebServicesStandIn
                     var head = Encoding.ASCII.GetBytes(string.Format("HTTP/1.1 {0}\r\nContent-Length: {1}\r\nContent-Type: {2}\r\nConnection: close\r\n\r\n",
                         status, body.Length, ContentType(uri.AbsolutePath)));
                     stream.Write(head, 0, head.Length);
-                    if (parts[0] != "HEAD") stream.Write(body, 0, body.Length);
+                    stream.Write(body, 0, body.Length);
                     stream.Flush();
                 }
             }

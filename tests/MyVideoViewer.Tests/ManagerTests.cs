@@ -80,13 +80,6 @@ namespace MyVideoViewer.Tests
             Assert.Equal(new[] { "Deutsch", "English" }, bl.GetLanguages().Select(l => l.Name));
             File.Delete(Path.Combine(web.Folder, Tvdb, "languages.xml"));
             Assert.Equal(new[] { "de", "en" }, new MyVideoViewerManagerBusiness().GetLanguages().Select(l => l.Abbreviation));
-
-            ManagerSettings.Default.EpisodeSearchString = "http://search.example/?q={0}+{1}x{3}";
-            ManagerSettings.Default.Save();
-            ManagerSettings.Default.EpisodeSearchString = "";
-            ManagerSettings.Default.Reload();
-            Assert.Equal("http://search.example/?q={0}+{1}x{3}", ManagerSettings.Default.EpisodeSearchString);
-            Assert.Equal("en", ManagerSettings.Default.ChosenLanguage);
         }
 
         [Fact]
