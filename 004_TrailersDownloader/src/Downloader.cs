@@ -168,9 +168,9 @@ namespace TrailersDownloader
             }
             else
             {
-                // Removes characters that are not allowed in Windows file names so the title can
-                // be used as a folder name.
-                string movieTitle = Regex.Replace(movieInfo.Element("info").Element("title").Value, @"[\/:*?""<>|]", "");
+                // Removes characters that are not allowed in Windows file names, path separators
+                // among them, so the title can be used as a folder name.
+                string movieTitle = Regex.Replace(movieInfo.Element("info").Element("title").Value, @"[\\/:*?""<>|]", "");
 
                 // Moves a leading "The" to the end. For example, "The Matrix" becomes "Matrix,
                 // The", so folders sort by the significant word.
@@ -184,6 +184,14 @@ namespace TrailersDownloader
                 // names.
                 if (movieTitle.EndsWith("."))
                     movieTitle = movieTitle.Substring(0, movieTitle.Length - 1);
+
+                // A title left empty or made only of dots would name the download folder itself or
+                // its parent, so that movie is skipped.
+                if (movieTitle.Trim('.', ' ').Length == 0)
+                {
+                    ProcessMovieQueue();
+                    return;
+                }
 
                 string p = Path.Combine(settings.TrailersDownloadFolder, movieTitle);
 
@@ -229,9 +237,14 @@ namespace TrailersDownloader
                                     };
 
                 // ImportFolder runs before the download check because the check uses the
-                // MovieFolder it assigns. If the movie has no id, it returns null, and that null
-                // dereference throws.
+                // MovieFolder it assigns. If the movie has no id, it returns null: the movie is not
+                // imported, and its trailers are not downloaded.
                 var newTrailer = ImportFolder(movieInfo, p);
+                if (newTrailer == null)
+                {
+                    ProcessMovieQueue();
+                    return;
+                }
                 movieTrailers.Add(newTrailer);
 
                 foreach (Trailer t in trailers)
@@ -286,9 +299,7 @@ namespace TrailersDownloader
 
             foreach (MovieTrailer trailer in this.movieTrailers)
             {
-                // SingleOrDefault throws if two database rows share a MovieInfoId. A null entry in
-                // the field, which ImportFolder returns for a movie without an id, would throw
-                // here as well.
+                // SingleOrDefault throws if two database rows share a MovieInfoId.
                 MovieTrailer t = movieTrailers.SingleOrDefault(m => m.MovieInfoId == trailer.MovieInfoId);
                 
                 if (t != null)
@@ -297,7 +308,9 @@ namespace TrailersDownloader
 
             foreach (MovieTrailer trailer in movieTrailers)
             {
-                if (!String.IsNullOrEmpty(trailer.MovieFolder) && Directory.Exists(trailer.MovieFolder))
+                // Only a folder directly inside the download folder is deleted.
+                if (!String.IsNullOrEmpty(trailer.MovieFolder) && Directory.Exists(trailer.MovieFolder)
+                    && Path.GetFullPath(Path.Combine(trailer.MovieFolder, "..")) == Path.GetFullPath(settings.TrailersDownloadFolder).TrimEnd(Path.DirectorySeparatorChar))
                     Directory.Delete(trailer.MovieFolder, true);
 
                 // Link rows are deleted along with the trailer so that no orphaned genre or person
@@ -313,15 +326,16 @@ namespace TrailersDownloader
             if (Directory.Exists(tempdir))
                 Directory.Delete(tempdir, true);
 
+            // Complete is raised by worker_RunWorkerCompleted once the worker has finished.
             worker.ReportProgress(0, "Complete");
-
-            // Complete is raised here directly from the worker thread. It is raised again by
-            // worker_RunWorkerCompleted, so subscribers receive it twice on a normal run.
-            if (complete != null) complete();
         }
 
         private void ProcessMovieQueue()
         {
+            // After Cancel the run stops here: no further movie is processed, and CleanUp does not
+            // remove the trailers that this run has not reached.
+            if (canceled) return;
+
             if (xMovies.Count > 0)
             {
                 this.SaveMovieInfo(xMovies.Dequeue());
@@ -334,7 +348,7 @@ namespace TrailersDownloader
 
         private void ProcessTrailerQueue()
         {
-            if (trailerQueue.Count > 0)
+            if (trailerQueue.Count > 0 && !canceled)
             {
                 Trailer trailer = trailerQueue.Dequeue();
 
@@ -349,9 +363,8 @@ namespace TrailersDownloader
 
                 client.DownloadFileAsync(new Uri(trailer.Url), trailer.TempPath, trailer);
 
-                // Blocks until client_DownloadFileCompleted sets the handle. After Cancel, the
-                // handler never sets it, so this thread stays blocked and the remaining queue is
-                // never processed.
+                // Blocks until client_DownloadFileCompleted sets the handle, which it also does
+                // after Cancel.
                 waitHandle.WaitOne();
 
                 // ProcessTrailerQueue, ProcessMovieQueue and SaveMovieInfo call one another
@@ -417,10 +430,11 @@ namespace TrailersDownloader
             try
             {
                 // The file is downloaded into the temp folder and moved into the movie folder only
-                // once complete. A partial file therefore never sits where the existence check in
-                // SaveMovieInfo would count it as already downloaded. Move failures, such as the
-                // target already existing, are ignored, and the temp copy is removed in finally.
-                if (!canceled) File.Move(t.TempPath, t.FilePath);
+                // once complete and without error. A partial file therefore never sits where the
+                // existence check in SaveMovieInfo would count it as already downloaded. Move
+                // failures, such as the target already existing, are ignored, and the temp copy is
+                // removed in finally.
+                if (!canceled && e.Error == null) File.Move(t.TempPath, t.FilePath);
             }
             catch
             {
@@ -429,9 +443,8 @@ namespace TrailersDownloader
             {
                 if (File.Exists(t.TempPath)) File.Delete(t.TempPath);
             }
-             // Only releases the waiting worker when the run was not canceled. The temp file is
-             // still deleted in either case.
-             if (!canceled) waitHandle.Set();
+             // Releases the waiting worker, also after Cancel, so that it can end.
+             waitHandle.Set();
         }
 
         private void client_DownloadProgressChanged(object sender, DownloadProgressChangedEventArgs e)
@@ -488,10 +501,8 @@ namespace TrailersDownloader
                 client.CancelAsync();
 
             worker.CancelAsync();
-            
-            // Complete is raised immediately, while the worker may still be blocked inside a
-            // download.
-            if (complete != null) complete();
+
+            // Complete follows from worker_RunWorkerCompleted, once the worker has stopped.
         }
 
         private MovieTrailer ImportFolder(XElement xMovie, string movieDirectory)

@@ -58,19 +58,28 @@ namespace MyVideoViewer.Tests
             Settings.Default.DownloadR = Settings.Default.DownloadPG13 = true;
             Settings.Default.DownloadPG = Settings.Default.DownloadG = Settings.Default.DownloadNotYetRated = false;
             var alien = FeedMovie(1001, "The Alien Trailer", "R", "20th Century Fox", "Ridley Scott", new[] { "Sigourney Weaver", "Tom Skerritt" }, new[] { "Science Fiction", "Horror" }, "alien");
-            var heat = FeedMovie(1002, "Heat", "PG-13", "Warner Bros.", "Michael Mann", new[] { "Al Pacino" }, new[] { "Crime" }, "heat");
+            // A backslash is left out of the folder name; an entry without an id and a trailer that
+            // is not on its host do not stop the run.
+            var heat = FeedMovie(1002, "Heat\\", "PG-13", "Warner Bros.", "Michael Mann", new[] { "Al Pacino" }, new[] { "Crime" }, "heat");
             var kids = FeedMovie(1003, "Kids", "PG", "Disney", "Someone", new string[0], new[] { "Family" }, "kids");
+            var noId = FeedMovie(0, "No Id", "R", "Disney", "Someone", new string[0], new[] { "Family" }, "noid");
+            noId.Attribute("id").Remove();
+            var missing = FeedMovie(1004, "Missing", "R", "Disney", "Someone", new string[0], new[] { "Family" }, "missing");
+            File.Delete(Path.Combine(web.Folder, "movies.apple.com", "movies", "missing_h640w.mov"));
             web.Serve("movies.apple.com", "movies/alien_h720p.mov", Encoding.ASCII.GetBytes("720p alien"));
-            web.Serve(FeedHost, FeedPath, Encoding.UTF8.GetBytes(new XElement("records", alien, heat, kids).ToString()));
+            web.Serve(FeedHost, FeedPath, Encoding.UTF8.GetBytes(new XElement("records", alien, noId, heat, missing, kids).ToString()));
 
             var completions = new List<int>();
             var statuses = Run(completions);
+            Assert.Single(completions);
 
             Assert.Contains("Processing 'Alien Trailer, The'", statuses);
             Assert.Equal("Complete", statuses.Last());
             var alienFolder = Path.Combine(folder, "Alien Trailer, The");
             var heatFolder = Path.Combine(folder, "Heat");
-            Assert.Equal(new[] { alienFolder, heatFolder }, Directory.GetDirectories(folder).OrderBy(d => d));
+            var missingFolder = Path.Combine(folder, "Missing");
+            Assert.Equal(new[] { alienFolder, heatFolder, missingFolder, Path.Combine(folder, "No Id") }, Directory.GetDirectories(folder).OrderBy(d => d));
+            Assert.Equal(new[] { "folder.jpg", "movie.xml" }, Directory.GetFiles(missingFolder).Select(Path.GetFileName).OrderBy(f => f));
             Assert.Equal("720p alien", File.ReadAllText(Path.Combine(alienFolder, "alien_h720p.mov")));
             Assert.Equal("640w heat", File.ReadAllText(Path.Combine(heatFolder, "heat_h640w.mov")));
             Assert.Equal("poster heat", File.ReadAllText(Path.Combine(heatFolder, "folder.jpg")));
@@ -91,18 +100,50 @@ namespace MyVideoViewer.Tests
                 Assert.Equal(new[] { "Sigourney Weaver", "Tom Skerritt" }, trailer.MovieTrailer_Persons.Select(p => p.Person.PersonName).OrderBy(p => p));
                 Assert.False(db.MovieTrailers.Any(t => t.MovieInfoId == 1003));
                 Assert.True(db.MovieTrailers.Any(t => t.MovieInfoId == 1002));
+                Assert.False(db.MovieTrailers.Any(t => t.Title == "No Id"));
             }
 
             web.Serve(FeedHost, FeedPath, Encoding.UTF8.GetBytes(new XElement("records", alien, kids).ToString()));
             Run(completions);
 
-            Assert.Equal(new[] { alienFolder }, Directory.GetDirectories(folder));
+            Assert.Equal(2, completions.Count);
+            Assert.Equal(new[] { alienFolder, Path.Combine(folder, "No Id") }, Directory.GetDirectories(folder).OrderBy(d => d));
             using (var db = new VideoViewer(MyVideoViewerBusiness.VideoViewerContext.Connection.ConnectionString))
             {
                 Assert.False(db.MovieTrailers.Any(t => t.MovieInfoId == 1002));
                 Assert.False(db.MovieTrailer_Persons.Any(p => p.Person.PersonName == "Al Pacino"));
                 Assert.Equal(2, db.MovieTrailers.Single(t => t.MovieInfoId == 1001).MovieTrailer_Genres.Count);
             }
+        }
+
+        [Fact]
+        public void CancelEndsTheRunAndKeepsTheTrailersItHasNotReached()
+        {
+            var folder = TestFiles.NewFolder();
+            Settings.Default.TrailersDownloadFolder = folder;
+            Settings.Default.DownloadHD = false;
+            Settings.Default.DownloadR = true;
+            var big = FeedMovie(1005, "Big", "R", "Studio", "Director", new string[0], new[] { "Drama" }, "big");
+            web.Serve("movies.apple.com", "movies/big_h640w.mov", new byte[30000000]);
+            web.Serve(FeedHost, FeedPath, Encoding.UTF8.GetBytes(new XElement("records", big).ToString()));
+            Settings.Default.VideoViewerServerName = Settings.Default.VideoViewerServerName;
+            var downloader = new Downloader();
+            var db = MyVideoViewerBusiness.VideoViewerContext;
+            db.MovieTrailers.InsertOnSubmit(new MovieTrailer { MovieInfoId = 1006, Title = "Kept", SortTitle = "Kept", MovieFolder = folder + "/Kept", DateUpdated = DateTime.Now });
+            db.SubmitChanges();
+
+            // Cancel while the trailer is being downloaded: Complete comes once the worker has ended.
+            var done = new ManualResetEvent(false);
+            bool? tempFileAtComplete = null;
+            int progress = 0;
+            downloader.DownloadProgressChanged += e => { if (Interlocked.Increment(ref progress) == 1) downloader.Cancel(); };
+            downloader.Complete += () => { tempFileAtComplete = File.Exists(Path.Combine(folder, "temp", "big_h640w.mov")); done.Set(); };
+            downloader.Start();
+            Assert.True(done.WaitOne(TimeSpan.FromSeconds(60)), "the canceled run did not complete");
+            Assert.False(tempFileAtComplete);
+            Assert.False(File.Exists(Path.Combine(folder, "Big", "big_h640w.mov")));
+            using (var check = new VideoViewer(db.Connection.ConnectionString))
+                Assert.True(check.MovieTrailers.Any(t => t.MovieInfoId == 1006));
         }
     }
 }
