@@ -31,9 +31,8 @@ namespace MyVideoViewerLibrary
         }
 
         /// <summary>
-        /// Each read opens a new connection; only a SqlException counts as invalid, and its message
-        /// is kept in ErrorMessage. The count is read but not checked, so an absent database still
-        /// returns true.
+        /// Each read opens a new connection; a SqlException counts as invalid, and its message is
+        /// kept in ErrorMessage. An absent database is invalid too.
         /// </summary>
         public static bool IsValid
         {
@@ -48,13 +47,13 @@ namespace MyVideoViewerLibrary
                         int count = 0;
                         connection.Open();
                         count = (int)command.ExecuteScalar();
+                        return count > 0;
                     }
                     catch (SqlException ex)
                     {
                         ErrorMessage = ex.Message;
                         return false;
                     }
-                    return true;
                 }
             }
         }
@@ -143,8 +142,8 @@ namespace MyVideoViewerLibrary
                     // file adds nothing, so the result can be shorter than number.
                     foreach (FileInfo file in folder.GetFiles().OrderBy(f => f.LastWriteTime))
                     {
-                        // The extension match is case-sensitive, so ".MOV" is not picked.
-                        if (extensions.Contains(file.Extension))
+                        // The extension match ignores case, so ".MOV" is picked too.
+                        if (extensions.Contains(file.Extension, StringComparer.OrdinalIgnoreCase))
                         {
                             filePaths.Add(file.FullName);
                             break;

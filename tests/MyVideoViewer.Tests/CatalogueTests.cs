@@ -28,7 +28,7 @@ namespace MyVideoViewer.Tests
             Directory.CreateDirectory(Path.Combine(dvdFolder, "VIDEO_TS"));
             TestFiles.Touch(dvdFolder, "trailer.avi");
             TestFiles.Touch(dvdFolder, "folder.jpg");
-            TestFiles.Touch(partsFolder, "part2.avi");
+            TestFiles.Touch(partsFolder, "part2.AVI");
             TestFiles.Touch(partsFolder, "part1.avi");
             TestFiles.Touch(partsFolder, "notes.txt");
         }
@@ -76,8 +76,9 @@ namespace MyVideoViewer.Tests
                 new XElement("Movie",
                     new XAttribute("OriginalTitle", "Heat"), new XAttribute("FormattedTitle", "Heat"),
                     new XAttribute("PersonelRating", "7"), new XAttribute("Rating", "9"), new XAttribute("Genre", " Science-Fiction "),
+                    new XElement("Thumbnail", new XAttribute("ThumbPath", Path.Combine(partsFolder, "cover.jpg"))),
                     new XElement("Disc", new XAttribute("VideoFullPath", Path.Combine(partsFolder, "part1.avi"))),
-                    new XElement("Disc", new XAttribute("VideoFullPath", Path.Combine(partsFolder, "part2.avi")))));
+                    new XElement("Disc", new XAttribute("VideoFullPath", Path.Combine(partsFolder, "part2.AVI")))));
             var path = Path.Combine(folder, "catalog.xml");
             xml.Save(path);
             return path;
@@ -121,7 +122,7 @@ namespace MyVideoViewer.Tests
             Assert.Equal(Path.Combine(dvdFolder, "trailer.avi"), alien.Trailer);
             movies[1].GetFiles();
             movies[1].GetFiles();
-            Assert.Equal(new[] { Path.Combine(partsFolder, "part1.avi"), Path.Combine(partsFolder, "part2.avi") }, movies[1].Files);
+            Assert.Equal(new[] { Path.Combine(partsFolder, "part1.avi"), Path.Combine(partsFolder, "part2.AVI") }, movies[1].Files);
         }
 
         [Fact]
@@ -139,6 +140,7 @@ namespace MyVideoViewer.Tests
             Assert.Equal(new DateTime(1979, 5, 25), alien.ReleaseDate);
             Assert.Equal(Path.Combine(dvdFolder, "folder_background.jpg"), alien.BackgroundImageLocation);
             Assert.Equal(new[] { "Sigourney Weaver:Ripley", "Tom Skerritt:Dallas" }, alien.Cast.Select(c => c.Name.Trim() + ":" + c.Role));
+            Assert.Equal(Path.Combine(partsFolder, "background.jpg"), movies[1].BackgroundImageLocation);
 
             Assert.Equal(new[] { "All Titles", "Genres", "Ratings" }, source.GetCommandItems().Select(c => c.Description));
             var genres = source.GetCommandItems(1);

@@ -67,7 +67,7 @@ namespace MyVideoViewer.Tests
             Assert.Equal(new[] { Path.Combine(server.MoviesFolder, "Alien", "VIDEO_TS") }, alien.Files);
             Assert.Equal(Path.Combine(server.MoviesFolder, "Alien", "trailer.avi"), alien.Trailer);
             movies[1].GetFiles();
-            Assert.Equal(new[] { "part1.mkv", "part2.mkv" }, movies[1].Files.Select(Path.GetFileName));
+            Assert.Equal(new[] { "part1.mkv", "part2.MKV" }, movies[1].Files.Select(Path.GetFileName));
         }
 
         [Fact]
@@ -76,7 +76,7 @@ namespace MyVideoViewer.Tests
             var db = MyVideoViewerBusiness.VideoViewerContext;
             var thriller = new Genre { GenreDesc = "Thriller" };
             var crime = new Genre { GenreDesc = "Crime" };
-            var fresh = AddTrailer(db, "Fresh", false, thriller, "b.mov", "a.avi");
+            var fresh = AddTrailer(db, "Fresh", false, thriller, "b.MOV", "a.avi");
             AddTrailer(db, "Seen", true, thriller, "seen.avi");
             AddTrailer(db, "Other", false, crime, "other.avi");
             db.SubmitChanges();
@@ -84,12 +84,12 @@ namespace MyVideoViewer.Tests
             movie.Genres.Add(new Genre { GenreDesc = "Suspense/Thriller" });
 
             var first = MyVideoViewerBusiness.GetSimilarTrailers(movie, 1);
-            Assert.Equal(new[] { Path.Combine(fresh.MovieFolder, "b.mov") }, first);
+            Assert.Equal(new[] { Path.Combine(fresh.MovieFolder, "b.MOV") }, first);
             using (var check = FreshVideoViewer())
                 Assert.True(check.MovieTrailers.Single(t => t.Title == "Fresh").Watched);
 
             var all = MyVideoViewerBusiness.GetSimilarTrailers(movie, 5);
-            Assert.Equal(new[] { "b.mov", "seen.avi" }, all.Select(Path.GetFileName).OrderBy(f => f));
+            Assert.Equal(new[] { "b.MOV", "seen.avi" }, all.Select(Path.GetFileName).OrderBy(f => f));
         }
 
         static MovieTrailer AddTrailer(VideoViewer db, string title, bool watched, Genre genre, params string[] files)

@@ -20,7 +20,7 @@ namespace MyVideoViewer.Tests
             string bin = AppDomain.CurrentDomain.BaseDirectory, data = TestFiles.NewFolder();
             Directory.CreateDirectory(Path.Combine(MoviesFolder, "Alien", "VIDEO_TS"));
             TestFiles.Touch(MoviesFolder, "Alien/trailer.avi");
-            TestFiles.Touch(MoviesFolder, "Aliens/part2.mkv");
+            TestFiles.Touch(MoviesFolder, "Aliens/part2.MKV");
             TestFiles.Touch(MoviesFolder, "Aliens/part1.mkv");
             var myMovies = Path.Combine(data, "MyMovies.sql");
             File.WriteAllText(myMovies, File.ReadAllText(Path.Combine(bin, "Data", "MyMovies.sql")).Replace("$(MoviesFolder)", MoviesFolder));

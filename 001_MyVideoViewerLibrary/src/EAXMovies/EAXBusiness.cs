@@ -84,9 +84,8 @@ namespace MyVideoViewerLibrary.EAXMovies
                 //set background image from EAX response
                 if (string.IsNullOrEmpty(movie.BackgroundImageLocation) || !File.Exists(movie.BackgroundImageLocation))
                 {
-                    // Reads ThumbInfotext without a null check, so a Thumbnail element lacking
-                    // that attribute throws here.
-                    XElement backgroundElement = element.Descendants("Thumbnail").Where(x => x.Attribute("ThumbInfotext").Value == "Background" && x.Attribute("ThumbPath") != null
+                    // A Thumbnail element without a ThumbInfotext attribute is not a background.
+                    XElement backgroundElement = element.Descendants("Thumbnail").Where(x => x.Attribute("ThumbInfotext") != null && x.Attribute("ThumbInfotext").Value == "Background" && x.Attribute("ThumbPath") != null
                         && !string.IsNullOrEmpty(x.Attribute("ThumbPath").Value)).FirstOrDefault();
                     if (backgroundElement != null) movie.BackgroundImageLocation = backgroundElement.Attribute("ThumbPath").Value;                    
                 }
@@ -96,10 +95,9 @@ namespace MyVideoViewerLibrary.EAXMovies
                 {
                     if (!string.IsNullOrEmpty(movie.PosterImageLocation))
                     {
-                        // Assumes a three-letter extension, e.g. "poster.jpg" becomes
-                        // "poster_background.jpg"; a poster path shorter than four characters
-                        // throws.
-                        movie.BackgroundImageLocation = movie.PosterImageLocation.Insert(movie.PosterImageLocation.Length - 4, "_background");
+                        // Inserted before the extension, e.g. "poster.jpg" becomes
+                        // "poster_background.jpg".
+                        movie.BackgroundImageLocation = movie.PosterImageLocation.Insert(movie.PosterImageLocation.Length - Path.GetExtension(movie.PosterImageLocation).Length, "_background");
                     }
                 }
                 //use location of the files to try and find the background
@@ -153,9 +151,7 @@ namespace MyVideoViewerLibrary.EAXMovies
                     foreach (string actor in valueArray)
                     {
                         Match match = Regex.Match(actor, @" ?([^(]*) ?\(as ([^)]*)\)", RegexOptions.IgnoreCase);
-                        // Count is always 3 for this pattern, so this check never skips anything;
-                        // non-matching entries get an empty name and role.
-                        if (match.Groups.Count == 3)
+                        if (match.Success)
                         {
                             CastMember cast = new CastMember()
                             {

@@ -42,9 +42,8 @@ namespace MyVideoViewerLibrary.MyMovies
     {
       get
       {
-        // Reports the database unusable only when the server cannot be reached or queried; the
-        // count itself is not checked, so a server with no "My Movies" database still returns
-        // true.
+        // Reports the database unusable when the server cannot be reached or queried, or when it
+        // has no "My Movies" database.
         SqlConnection conn = new SqlConnection(Settings.Default.MyMoviesConnectionString);
         SqlCommand command = new SqlCommand("select count(*) from sys.databases where name = 'My Movies'", conn);
         int result;
@@ -64,7 +63,7 @@ namespace MyVideoViewerLibrary.MyMovies
             return false;
           }
         }
-        return true;
+        return result > 0;
       }
     }
 
@@ -202,14 +201,14 @@ namespace MyVideoViewerLibrary.MyMovies
           }
           // Files are sorted by name so multi-part videos play in order. A file named "trailer"
           // with a video extension becomes the trailer and is kept out of Files; the extension
-          // match is case-sensitive, so ".AVI" is skipped.
+          // match ignores case, so ".AVI" is taken too.
           foreach (var f in direc.GetFiles().OrderBy(f => f.Name))
           {
-            if (Path.GetFileNameWithoutExtension(f.Name) == "trailer" && extensions.Contains(f.Extension))
+            if (Path.GetFileNameWithoutExtension(f.Name) == "trailer" && extensions.Contains(f.Extension, StringComparer.OrdinalIgnoreCase))
             {
               movie.Trailer = f.FullName;
             }
-            else if (extensions.Contains(f.Extension))
+            else if (extensions.Contains(f.Extension, StringComparer.OrdinalIgnoreCase))
             {
               movie.Files.Add(f.FullName);
             }

@@ -19,8 +19,8 @@ namespace MyVideoViewerLibrary.MyMoviesXML
         public List<Generic> categories;
         public List<Generic> mpaaRatings;
         /// <summary>
-        /// Compared against FileInfo.Extension with an ordinal, case-sensitive Contains, so
-        /// "MOVIE.AVI" is not matched by ".avi".
+        /// Compared against FileInfo.Extension without regard to case, so "MOVIE.AVI" is matched
+        /// by ".avi".
         /// </summary>
         private string[] extensions = { ".mov", ".avi", ".mpeg", ".mpg", ".mkv", ".wmv", ".mp4", 
                                             ".dvr-ms", ".m2ts", ".ts", ".divx" };
@@ -240,12 +240,12 @@ namespace MyVideoViewerLibrary.MyMoviesXML
                         // A file named "trailer" with a video extension becomes the trailer
                         // instead of a playable file. If several discs have one, the last disc
                         // scanned wins.
-                        if (Path.GetFileNameWithoutExtension(fi.Name) == "trailer" && extensions.Contains(fi.Extension))
+                        if (Path.GetFileNameWithoutExtension(fi.Name) == "trailer" && extensions.Contains(fi.Extension, StringComparer.OrdinalIgnoreCase))
                         {
                             movie.Trailer = fi.FullName;
                         }
                         else
-                            if (extensions.Contains(fi.Extension))
+                            if (extensions.Contains(fi.Extension, StringComparer.OrdinalIgnoreCase))
                                 movie.Files.Add(fi.FullName);
                     }
                 }
