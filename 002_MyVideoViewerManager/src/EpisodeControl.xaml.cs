@@ -27,6 +27,7 @@ namespace MyVideoViewerManager
             get { return episode; }
             set 
             { 
+                if (episode != null) episode.PropertyChanged -= value_PropertyChanged;
                 episode = value;
 
                 this.DataContext = episode;

@@ -71,6 +71,8 @@ namespace MyVideoViewerManager
         {
             Dispatcher.BeginInvoke(DispatcherPriority.Normal, new System.Action(() =>
             {
+                // A folder whose import failed is reported before the next one starts.
+                if (e.Error != null) System.Windows.MessageBox.Show(e.Error.Message);
                 // Starting the next folder only after completion keeps to one worker run at a
                 // time; RunWorkerAsync throws while the worker is busy.
                 ProcessQueue();
@@ -117,7 +119,9 @@ namespace MyVideoViewerManager
             }
             catch (Exception ex)
             {
-                string exc = ex.Message;
+                // The import stops; the user is told why and can close the window.
+                System.Windows.MessageBox.Show(ex.Message);
+                cancelButton.IsEnabled = true;
             }
         }
 
@@ -134,7 +138,18 @@ namespace MyVideoViewerManager
         private void ImportFolder(DirectoryInfo folder)
         {
             currentFolder = folder;
-            List<Series> s = bl.SearchForSeries(folder.Name);
+            List<Series> s;
+            try
+            {
+                s = bl.SearchForSeries(folder.Name);
+            }
+            catch (Exception ex)
+            {
+                // A failed search stops the import; the user is told why and can close the window.
+                System.Windows.MessageBox.Show(ex.Message);
+                cancelButton.IsEnabled = true;
+                return;
+            }
             if (s.Count == 0)
             {
                 // No match, let the user do it themselves; go on with the next folder

@@ -83,6 +83,8 @@ namespace MyVideoViewerManager
 
         void updateSeriesButton_Click(object sender, RoutedEventArgs e)
         {
+            // One run at a time: the button comes back once the queue is done.
+            updateSeriesButton.IsEnabled = false;
             statusControl.SetDisplay(true);
             foreach (Series s in seriesListBox.SelectedItems.Cast<Series>())
                 queue.Enqueue(s);
@@ -103,6 +105,7 @@ namespace MyVideoViewerManager
             {
                 // hide the status control
                 statusControl.SetDisplay(false);
+                updateSeriesButton.IsEnabled = true;
             }
         }
 

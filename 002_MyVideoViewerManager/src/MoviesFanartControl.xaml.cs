@@ -53,7 +53,8 @@ namespace MyVideoViewerManager
         //update the status control
         private void UpdateStatus(string updateText)
         {
-            statusControl.Update(updateText);
+            // Also called from the bulk run's thread, so the control is updated on its own.
+            Dispatcher.Invoke(() => statusControl.Update(updateText));
         }
 
         #region Asyn
@@ -68,7 +69,7 @@ namespace MyVideoViewerManager
             // The list belongs to the window's thread, so it is read there.
             List<MyVideoViewerLibrary.Movie> movies = Dispatcher.Invoke(() => movieListBox.ItemsSource.Cast<MyVideoViewerLibrary.Movie>().ToList());
                 
-            statusControl.SetDisplay(true);
+            Dispatcher.Invoke(() => statusControl.SetDisplay(true));
 
             // The queue is refilled from scratch on each bulk run, so entries from an earlier run
             // are not downloaded twice.
@@ -79,9 +80,10 @@ namespace MyVideoViewerManager
                 UpdateStatus(string.Format("Checking images for '{0}'", movie.Title));
 
                 //check for missing images
-                bool needPoster = !File.Exists(movie.PosterImageLocation);
+                // A movie with no location for an image has nowhere to save it.
+                bool needPoster = !string.IsNullOrEmpty(movie.PosterImageLocation) && !File.Exists(movie.PosterImageLocation);
 
-                bool needBackground = !File.Exists(movie.BackgroundImageLocation);
+                bool needBackground = !string.IsNullOrEmpty(movie.BackgroundImageLocation) && !File.Exists(movie.BackgroundImageLocation);
 
                 if (needPoster || needBackground)
                 {
@@ -102,9 +104,9 @@ namespace MyVideoViewerManager
               
             }
 
-            // Starts the chain: each finished download calls DownloadQueue again until the queue
-            // is empty.
-            DownloadQueue();
+            // Starts the chain on the window's thread: each finished download calls DownloadQueue
+            // again until the queue is empty.
+            Dispatcher.Invoke(DownloadQueue);
         }
         public void DownloadImagesAsync()
         {
@@ -118,7 +120,7 @@ namespace MyVideoViewerManager
         }
         /// <summary>
         /// EndInvoke is called to finish the BeginInvoke call; an exception thrown in
-        /// DownloadImages is rethrown here.
+        /// DownloadImages is rethrown here and shown on the window's thread.
         /// </summary>
         private void DownloadImagesCallback(IAsyncResult ar)
         {
@@ -126,7 +128,14 @@ namespace MyVideoViewerManager
 
             AsyncOperation async = (AsyncOperation)ar.AsyncState;
 
-            del.EndInvoke(ar);
+            try
+            {
+                del.EndInvoke(ar);
+            }
+            catch (Exception ex)
+            {
+                Dispatcher.BeginInvoke(new Action(() => { statusControl.SetDisplay(false); MessageBox.Show(ex.Message); }));
+            }
         }
         #endregion
 
@@ -210,7 +219,11 @@ namespace MyVideoViewerManager
             statusControl.Update(0);
 
             if (string.IsNullOrEmpty(imageLocation))
+            {
                 MessageBox.Show("There is no where to save the image to");
+                statusControl.SetDisplay(false);
+                return;
+            }
 
             // The image type goes along as user state so the completion handler knows which image
             // control to reload.

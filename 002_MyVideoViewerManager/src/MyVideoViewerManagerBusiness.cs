@@ -139,7 +139,17 @@ namespace MyVideoViewerManager
 
             AsyncOperation async = (AsyncOperation)ar.AsyncState;
 
-            List<Series> result = worker.EndInvoke(ar);
+            List<Series> result;
+            try
+            {
+                result = worker.EndInvoke(ar);
+            }
+            catch (Exception e)
+            {
+                // A failed search is reported through DataError and completes with no series.
+                if (DataError != null) DataError(e.Message);
+                result = new List<Series>();
+            }
 
             async.PostOperationCompleted(delegate(object e) { OnSearchForSeriesCompleted((List<Series>)e); }, result);
         }
@@ -958,7 +968,7 @@ namespace MyVideoViewerManager
                         }
                         catch { }
                     }
-                    else
+                    else if (System.IO.File.Exists(path2))
                         episode.ImageFileLocation = path2;
 
                     if (oldinfo.FullName != filename)

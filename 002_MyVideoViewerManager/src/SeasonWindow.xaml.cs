@@ -27,6 +27,7 @@ namespace MyVideoViewerManager
             get { return season; }
             set
             {
+                if (season != null) season.PropertyChanged -= value_PropertyChanged;
                 season = value;
                 // DataContext is assigned before the null check, so clearing Season also clears
                 // the bindings.
@@ -35,7 +36,7 @@ namespace MyVideoViewerManager
                 if (value != null)
                 {
                     seasonTitle.Text = string.Format("{0} Season {1}", value.Series.SeriesName, value.SeasonNumber);
-                    // Each non-null assignment adds another handler to that Season instance.
+                    // The handler is removed from the season shown before, so one change saves once.
                     value.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(value_PropertyChanged);
                     // Images
                     LoadImages();

@@ -91,6 +91,18 @@ namespace MyVideoViewer.Tests
             Assert.Equal(new[] { "Lost", "Lost Girl" }, found.Select(s => s.SeriesName));
             Assert.Equal("http://images.thetvdb.com/banners/graphical/73739-g.jpg", found[0].BannerUrl);
 
+            // A search in the background whose reply can't be read is reported and finds nothing.
+            Serve(Tvdb, "series/0/en.xml", new XElement("Data", new XElement("Series", new XElement("id", "none"), new XElement("SeriesName", "Broken Show"))));
+            string error = null;
+            System.Collections.Generic.List<Series> none = null;
+            var searched = new System.Threading.ManualResetEvent(false);
+            bl.DataError += message => error = message;
+            bl.SearchForSeriesCompleted += list => { none = list; searched.Set(); };
+            bl.SearchForSeriesAsync("broken");
+            Assert.True(searched.WaitOne(TimeSpan.FromSeconds(30)), "the search did not complete");
+            Assert.Empty(none);
+            Assert.NotNull(error);
+
             var folder = TestFiles.NewFolder();
             TestFiles.Touch(folder, "Season 1/Lost.S01E02.avi");
             TestFiles.Touch(folder, "Season 2/01 Part.avi");
