@@ -394,10 +394,10 @@ namespace MyVideoViewerMCPlugin
 
                 if (property == "PlayState")
                 {
-                    if (transport.PlayState == PlayState.Stopped)
+                    if (transport.PlayState == PlayState.Finished)
                     {
-                        // Stopping resets the saved time to 0, so the next play of this file skips
-                        // the resume prompt.
+                        // Playing to the end resets the saved time to 0, so the next play of this
+                        // file skips the resume prompt. Stopping keeps it, to resume from there.
                         MyVideoViewerBusiness.SetPlaybackTime(this.currentFile, 0);
                     }
                     else if (transport.PlayState == PlayState.Playing && transition && file.StartsWith(orig))

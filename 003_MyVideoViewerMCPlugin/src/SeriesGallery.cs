@@ -330,12 +330,13 @@ namespace MyVideoViewerMCPlugin
         /// <summary>
         /// Returns the index of the first series whose SortName starts with the typed text,
         /// ignoring case. If nothing matches, the text is shortened one character at a time. For
-        /// example, "frx" tries "frx" and then "fr". The index is a position in the series list,
-        /// which keeps the library's order.
+        /// example, "frx" tries "frx" and then "fr". The index is a position in Content, in the
+        /// order of the active filter.
         /// </summary>
         public override int JumpTo(string searchText)
         {
             List<TVSeries> results=null;
+            List<TVSeries> shown = Content.Cast<ThumbnailCommand>().Select(t => t.Data).Cast<TVSeries>().ToList();
 
             // Search for exact matches
             searchText = searchText.ToLower();
@@ -345,7 +346,7 @@ namespace MyVideoViewerMCPlugin
             // all, the result is -1.
             do
             {
-                results = series.Where(s => s.Series.SortName.ToLower().StartsWith(searchText)).ToList();
+                results = shown.Where(s => s.Series.SortName.ToLower().StartsWith(searchText)).ToList();
                 if (searchText.Length > 0) 
                     searchText = searchText.Substring(0, searchText.Length - 1);
 
@@ -355,7 +356,7 @@ namespace MyVideoViewerMCPlugin
             {
                 // IndexOf uses reference equality on the same TVSeries objects that Where
                 // returned, so it always finds the match.
-                int position = series.IndexOf(results.First()); 
+                int position = shown.IndexOf(results.First()); 
                 return position;
             }
             else

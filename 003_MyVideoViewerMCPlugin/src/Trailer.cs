@@ -162,9 +162,9 @@ namespace MyVideoViewerMCPlugin
             DirectoryInfo curDir = new DirectoryInfo(MovieTrailer.MovieFolder);
             foreach (FileInfo curFile in curDir.GetFiles().OrderBy(f => f.LastWriteTime))
             {
-                // Extension includes the dot and is compared case-sensitively, so only the
-                // lower-case forms listed match.
-                if (extensions.Contains(curFile.Extension))
+                // Extension includes the dot and is compared without regard to case, so ".MOV"
+                // matches too.
+                if (extensions.Contains(curFile.Extension, StringComparer.OrdinalIgnoreCase))
                     Files.Add(new MediaFile { Path = curFile.FullName });
             }
 

@@ -131,9 +131,8 @@ namespace MyVideoViewerMCPlugin
             switch (filterId)
             {
                 case 1:
-                    // Requires every trailer to have a PostDate, since Value is read while sorting
-                    // and grouping.
-                    foreach (var group in from m in Trailers orderby m.MovieTrailer.PostDate.Value.Date descending, m.MovieTrailer.Title ascending group m by m.MovieTrailer.PostDate.Value.Date)
+                    // Trailers without a PostDate come last, in a group without a date heading.
+                    foreach (var group in from m in Trailers orderby m.MovieTrailer.PostDate.GetValueOrDefault().Date descending, m.MovieTrailer.Title ascending group m by m.MovieTrailer.PostDate.GetValueOrDefault().Date)
                     {
                         // Only the first item in each group shows a heading, giving one heading
                         // per date, rating, genre or studio.
@@ -171,9 +170,9 @@ namespace MyVideoViewerMCPlugin
                     }
                     break;
                 case 4:
-                    // Assumes every trailer has a Rating; the same holds for Studio in the studio
-                    // grouping.
-                    foreach (var group in from t in Trailers orderby t.MovieTrailer.Rating.RatingDesc, t.MovieTrailer.Title ascending group t by t.MovieTrailer.Rating.RatingDesc)
+                    // A trailer without a Rating, or in the studio grouping without a Studio, falls
+                    // under an empty heading.
+                    foreach (var group in from t in Trailers orderby t.Rating, t.MovieTrailer.Title ascending group t by t.Rating)
                     {
                         bool isHeadingDisplayed = true;
                         foreach (var item in group)
@@ -197,7 +196,7 @@ namespace MyVideoViewerMCPlugin
                     break;
 
                 case 6:
-                    foreach (var group in from t in Trailers orderby t.MovieTrailer.Studio.Name, t.MovieTrailer.Title ascending group t by t.MovieTrailer.Studio.Name)
+                    foreach (var group in from t in Trailers orderby t.Studio, t.MovieTrailer.Title ascending group t by t.Studio)
                     {
                         bool isHeadingDisplayed = true;
                         foreach (var item in group)
@@ -220,10 +219,11 @@ namespace MyVideoViewerMCPlugin
                         Trailer trailerToPlay = Trailers[randNum];
                         trailerToPlay.GetFiles();
 
-                        // Picks one of the trailer's files after GetFiles fills them; an empty
-                        // Files list makes Next return 0 and the indexer then throws.
+                        // Picks one of the trailer's files after GetFiles fills them; a trailer
+                        // without files plays nothing.
                         randNum = rand.Next(0, trailerToPlay.Files.Count);
-                        Application.Current.PlayMedia(trailerToPlay.Files[randNum], trailerToPlay);
+                        if (trailerToPlay.Files.Count > 0)
+                            Application.Current.PlayMedia(trailerToPlay.Files[randNum], trailerToPlay);
                     }
                     break;
                 default:

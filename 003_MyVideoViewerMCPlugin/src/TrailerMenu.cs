@@ -120,6 +120,8 @@ namespace MyVideoViewerMCPlugin
             {
                 // fetch the trailers
                 List<MovieTrailer> trailers = ctx.MovieTrailers.ToList();
+                // With no trailers there is nothing to play.
+                if (trailers.Count == 0) return;
                 Random rnd = new Random();
                 // Random.Next has an exclusive upper bound, so loc stays within 0 to Count minus
                 // 1.
@@ -127,9 +129,10 @@ namespace MyVideoViewerMCPlugin
                 Trailer mm = new Trailer(trailers[loc], null, null);
                 mm.GetFiles();
                 // A second draw picks one of the chosen trailer's files, so a trailer with several
-                // files plays one of them at random.
+                // files plays one of them at random; a trailer without files plays nothing.
                 loc = rnd.Next(0, mm.Files.Count);
-                Application.Current.PlayMedia(mm.Files[loc], mm);
+                if (mm.Files.Count > 0)
+                    Application.Current.PlayMedia(mm.Files[loc], mm);
             }
             else
             {

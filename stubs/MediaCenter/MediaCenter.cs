@@ -14,7 +14,7 @@ namespace Microsoft.MediaCenter
 {
     public enum MediaType { Video, Dvd }
 
-    public enum PlayState { Undefined, Stopped, Paused, Playing, Buffering }
+    public enum PlayState { Undefined, Stopped, Paused, Playing, Finished, Buffering }
 
     /// <summary>The n-th custom button of a dialog answers 100 + n.</summary>
     public enum DialogResult { }
@@ -90,11 +90,11 @@ namespace Microsoft.MediaCenter
             StartItem();
         }
 
-        /// <summary>Moves to the next item of a playlist; after the last one playback stops.</summary>
+        /// <summary>Moves to the next item of a playlist; after the last one playback is finished.</summary>
         public void Next()
         {
             if (++current < items.Count) StartItem();
-            else transport.PlayState = PlayState.Stopped;
+            else transport.PlayState = PlayState.Finished;
         }
 
         void StartItem()

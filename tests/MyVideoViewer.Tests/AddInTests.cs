@@ -195,11 +195,14 @@ namespace MyVideoViewer.Tests
             foreach (var title in new[] { "Unforgiven", "Tombstone" })
             {
                 var folder = TestFiles.NewFolder();
-                files.Add(TestFiles.Touch(folder, title.ToLower() + ".mov"));
+                files.Add(TestFiles.Touch(folder, title.ToLower() + ".MOV"));
                 var trailer = new MovieTrailer { Title = title, SortTitle = title, MovieFolder = folder, PostDate = new DateTime(2008, 7, 1), Rating = rating, Studio = studio };
                 trailer.MovieTrailer_Genres.Add(new MovieTrailer_Genre { Genre = western });
                 db.MovieTrailers.InsertOnSubmit(trailer);
             }
+            var undated = new MovieTrailer { Title = "Hang Em High", SortTitle = "Hang Em High", MovieFolder = TestFiles.NewFolder() };
+            undated.MovieTrailer_Genres.Add(new MovieTrailer_Genre { Genre = western });
+            db.MovieTrailers.InsertOnSubmit(undated);
             db.SubmitChanges();
 
             Invoke(Page<MainMenu>("MainMenu").Content, "Trailers");
@@ -208,7 +211,15 @@ namespace MyVideoViewer.Tests
             Run("type s");
             Assert.Equal(3, root.Index.Value);
             Invoke(root.Content, "Genres");
-            Assert.Contains("Western (2)", Items(Page<TrailerMenu>("TrailerMenu").Content));
+            // A trailer without a post date, rating or studio comes last, under empty headings.
+            Invoke(Page<TrailerMenu>("TrailerMenu").Content, "Western (3)");
+            var genreGallery = Page<TrailerGallery>("TrailerGallery");
+            Assert.Equal(new[] { "Tombstone", "Unforgiven", "Hang Em High" }, Items(genreGallery.Content));
+            Choose(genreGallery.Filters, "MPAA Rating");
+            Assert.Equal("", ((ThumbnailCommand)genreGallery.Content[0]).Metadata);
+            Choose(genreGallery.Filters, "Studio");
+            Assert.Equal("Hang Em High", ((ThumbnailCommand)genreGallery.Content[0]).Description);
+            session.BackPage();
             session.BackPage();
             Invoke(root.Content, "Studios");
             Assert.Contains("Test Studio (2)", Items(Page<TrailerMenu>("TrailerMenu").Content));
@@ -263,6 +274,9 @@ namespace MyVideoViewer.Tests
                 }
             }
             db.Series.InsertOnSubmit(series);
+            var another = new Series { SeriesName = "Another Show", SortName = "Another Show", FolderLocation = folder, Rating = 5m };
+            another.Series_Genres.Add(new Series_Genre { Genre = series.Series_Genres.Single().Genre });
+            db.Series.InsertOnSubmit(another);
             db.SubmitChanges();
 
             Invoke(Page<MainMenu>("MainMenu").Content, "TV Shows");
@@ -277,14 +291,16 @@ namespace MyVideoViewer.Tests
             Assert.Contains("Friday (1)", Items(Page<TVMenu>("TVMenu").Content));
             session.BackPage();
             Invoke(root.Content, "Genres");
-            Invoke(Page<TVMenu>("TVMenu").Content, "Whodunit (1)");
+            Invoke(Page<TVMenu>("TVMenu").Content, "Whodunit (2)");
 
             var gallery = Page<SeriesGallery>("SeriesGallery");
-            Assert.Equal(new[] { "Test Show" }, Items(gallery.Content));
+            Assert.Equal(new[] { "Another Show", "Test Show" }, Items(gallery.Content));
             Choose(gallery.Filters, "Rating");
             Assert.Equal("7.5", ((ThumbnailCommand)gallery.Content[0]).Metadata);
             Run("focus 0");
             Assert.Equal("Test Show", gallery.CurrentSeries.Series.SeriesName);
+            Run("type an");
+            Assert.Equal("Another Show", gallery.CurrentSeries.Series.SeriesName);
             Invoke(gallery.Content, "Test Show");
 
             Assert.Equal("SeasonGallery", PageName);
@@ -313,7 +329,7 @@ namespace MyVideoViewer.Tests
         }
 
         [Fact]
-        public void PlaybackPositionIsKeptWhilePlayingAndResetOnStop()
+        public void PlaybackPositionIsKeptWhilePlayingAndOnStopAndResetAtTheEnd()
         {
             var file = TestFiles.Touch(TestFiles.NewFolder(), "Heat.avi");
             var transport = host.MediaCenterEnvironment.MediaExperience.Transport;
@@ -322,6 +338,8 @@ namespace MyVideoViewer.Tests
             transport.Position = TimeSpan.FromSeconds(83.9);
             Assert.Equal(83, MyVideoViewerBusiness.GetPlaybackTime(file));
             transport.PlayState = PlayState.Stopped;
+            Assert.Equal(83, MyVideoViewerBusiness.GetPlaybackTime(file));
+            host.MediaCenterEnvironment.MediaExperience.Next();
             Assert.Equal(0, MyVideoViewerBusiness.GetPlaybackTime(file));
         }
     }
