@@ -306,11 +306,13 @@ namespace TrailersDownloader
                     movieTrailers.Remove(t);
             }
 
+            // Only a folder directly inside the download folder is deleted.
+            string downloadFolder = Path.GetFullPath(settings.TrailersDownloadFolder).TrimEnd(Path.DirectorySeparatorChar);
+
             foreach (MovieTrailer trailer in movieTrailers)
             {
-                // Only a folder directly inside the download folder is deleted.
                 if (!String.IsNullOrEmpty(trailer.MovieFolder) && Directory.Exists(trailer.MovieFolder)
-                    && Path.GetFullPath(Path.Combine(trailer.MovieFolder, "..")) == Path.GetFullPath(settings.TrailersDownloadFolder).TrimEnd(Path.DirectorySeparatorChar))
+                    && Path.GetFullPath(Path.Combine(trailer.MovieFolder, "..")) == downloadFolder)
                     Directory.Delete(trailer.MovieFolder, true);
 
                 // Link rows are deleted along with the trailer so that no orphaned genre or person
