@@ -216,8 +216,8 @@ namespace MyVideoViewerLibrary.MyMoviesXML
 
         private void movie_OnGetFiles(Movie movie)
         {
-            var pod = movie.Data as XElement;
-            var xdiscs = pod.Descendants("Disc").Where(d => d.Element("LocationSideA") != null &&
+            var title = movie.Data as XElement;
+            var xdiscs = title.Descendants("Disc").Where(d => d.Element("LocationSideA") != null &&
                                  !string.IsNullOrEmpty(d.Element("LocationSideA").Value));
             foreach (var xdisc in xdiscs)
             {
