@@ -44,10 +44,8 @@ namespace MyVideoViewerLibrary
                 {
                     try
                     {
-                        int count = 0;
                         connection.Open();
-                        count = (int)command.ExecuteScalar();
-                        return count > 0;
+                        return (int)command.ExecuteScalar() > 0;
                     }
                     catch (SqlException ex)
                     {

@@ -51,7 +51,6 @@ namespace MyVideoViewerLibrary.MyMovies
         {
           try
           {
-            result = default(int);
             conn.Open();
             result = (int)command.ExecuteScalar();
           }
@@ -224,18 +223,17 @@ namespace MyVideoViewerLibrary.MyMovies
 
     public List<CommandItem> GetFilterItems()
     {
-      // Ids 3 and 8 are not used, so the ids are not list positions and must stay stable for
-      // whoever handles them.
+      // Watched and Studio are not offered, so the ids are not list positions.
       return new List<CommandItem>() 
       { 
-        new CommandItem("Title", 0),
-        new CommandItem("Last Added", 1),
-        new CommandItem("Not Watched", 2),
-        new CommandItem("Rating", 4),
-        new CommandItem("MPAA Rating", 5),
-        new CommandItem("Genre", 6),
-        new CommandItem("Release Date", 7),
-        new CommandItem("Runtime", 9),
+        new CommandItem("Title", (int)FilterType.Title),
+        new CommandItem("Last Added", (int)FilterType.LastAdded),
+        new CommandItem("Not Watched", (int)FilterType.NotWatched),
+        new CommandItem("Rating", (int)FilterType.Rating),
+        new CommandItem("MPAA Rating", (int)FilterType.MPAARating),
+        new CommandItem("Genre", (int)FilterType.Genre),
+        new CommandItem("Release Date", (int)FilterType.ReleaseDate),
+        new CommandItem("Runtime", (int)FilterType.Runtime),
       };
     }
 
