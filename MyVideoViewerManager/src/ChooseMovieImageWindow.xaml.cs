@@ -148,7 +148,7 @@ namespace MyVideoViewerManager
             List<Movie> movies = bl.SearchByIMDB(this.imdb);
             if (movies.Count == 0)
                 SearchByTitle();
-            //if tmdy nivided 1 result, start to download images
+            //if tmdb provided 1 result, start to download images
             else if (movies.Count == 1)
             {
                 GetMovieInfo(movies[0]);
@@ -178,7 +178,7 @@ namespace MyVideoViewerManager
                 MessageBox.Show("No images found for title.");
                 this.Close();
             }
-            //if tmdy nivided 1 result, start to download images
+            //if tmdb provided 1 result, start to download images
             else if (movies.Count == 1)
             {
                 GetMovieInfo(movies[0]);

@@ -40,7 +40,7 @@ namespace MyVideoViewerManager
 
         void listingsListBox_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
-            SeriesSelected2();
+            SelectSeries();
         }
 
         void cancelButton_Click(object sender, RoutedEventArgs e)
@@ -52,10 +52,10 @@ namespace MyVideoViewerManager
 
         void selectButton_Click(object sender, RoutedEventArgs e)
         {
-            SeriesSelected2();
+            SelectSeries();
         }
 
-        private void SeriesSelected2()
+        private void SelectSeries()
         {
             Series s = listingsListBox.SelectedItem as Series;
             // With nothing selected, Select and double-click do nothing.

@@ -15,7 +15,7 @@ using System.ComponentModel;
 namespace MyVideoViewerManager
 {
     /// <summary>
-    /// Interaction logic for MoviesFanartContrcol.xaml
+    /// Interaction logic for MoviesFanartControl.xaml
     /// </summary>
     public partial class MoviesFanartControl : UserControl
     {
@@ -39,7 +39,7 @@ namespace MyVideoViewerManager
             selectBackgroundButton.Click += new RoutedEventHandler(selectBackgroundButton_Click);
             downloadButton.Click += new RoutedEventHandler(downloadButton_Click);
             movieListBox.SelectionChanged += new SelectionChangedEventHandler(movieListBox_SelectionChanged);
-            this.Loaded += new RoutedEventHandler(MoviesFanartContrcol_Loaded);
+            this.Loaded += new RoutedEventHandler(MoviesFanartControl_Loaded);
         }
 
         //finds missing images and downloads them
@@ -88,8 +88,8 @@ namespace MyVideoViewerManager
                 if (needPoster || needBackground)
                 {
                     UpdateStatus(string.Format("Fetching image data for '{0}'", movie.Title));
-                    //get defualts
-                    Movie defaults = business.GetDefualtImages(movie.Title, movie.IMDBId);
+                    //get defaults
+                    Movie defaults = business.GetDefaultImages(movie.Title, movie.IMDBId);
                     if (defaults != null)
                     {
                         // Only non-empty URLs are queued, so a movie with no default image for one
@@ -331,7 +331,7 @@ namespace MyVideoViewerManager
         }
 
         //on control loaded, load movies list
-        private void MoviesFanartContrcol_Loaded(object sender, RoutedEventArgs e)
+        private void MoviesFanartControl_Loaded(object sender, RoutedEventArgs e)
         {
             List<MyVideoViewerLibrary.Movie> movies = MoviesBL.GetMovies();
             // The list is sorted by SortTitle rather than by the displayed Title.

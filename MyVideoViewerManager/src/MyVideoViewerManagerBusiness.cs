@@ -606,7 +606,6 @@ namespace MyVideoViewerManager
         /// <param name="xml"></param>
         private void ParseBannersXml(ref Series series, string xml)
         {
-            int seriesId = series.SeriesId;
             if (DataUpdated != null) DataUpdated("Parsing Banner Data");
 
             XDocument xdoc = XDocument.Parse(xml);
@@ -697,7 +696,6 @@ namespace MyVideoViewerManager
             string temp = "";
 
             if (DataUpdated != null) DataUpdated("Parsing Actor Data");
-            int seriesId = series.SeriesId;
 
             XDocument xdoc = XDocument.Parse(xml);
             var client = new WebClient();
@@ -771,8 +769,7 @@ namespace MyVideoViewerManager
         /// <returns></returns>
         public List<Season> GetWatchedSeasons()
         {
-            var list = Ctx.Seasons.Where(s => s.WatchSeason).OrderBy(s => s.Series.SeriesName).ThenBy(s => s.SeasonNumber).ToList();
-            return list.ToList<Season>();
+            return Ctx.Seasons.Where(s => s.WatchSeason).OrderBy(s => s.Series.SeriesName).ThenBy(s => s.SeasonNumber).ToList();
         }
 
         #region File Methods
@@ -825,7 +822,6 @@ namespace MyVideoViewerManager
                 @"\b(\d+)"         // Format: "00"
             };
 
-            int seriesId = series.SeriesId;
             foreach (string filePath in filePaths)
             {
                 try
@@ -867,9 +863,8 @@ namespace MyVideoViewerManager
                             AddFileToSeries(ref e, filePath);
                     }
                 }
-                catch (Exception e)
+                catch (Exception)
                 {
-                    var message = e.Message;
                     if (DataUpdated != null) DataUpdated("Could not import file");
                 }
             }
@@ -908,11 +903,7 @@ namespace MyVideoViewerManager
         {
             if (DataUpdated != null) DataUpdated("Importing File: " + filePath);
 
-            string[] expressions = new string[]{
-                @"s(\d+)e(\d+)",   // Format: "s00e00"
-                @"\b(\d+)"         // Format: "00"
-            };
-
+            // A ref parameter cannot be used in the lambdas below, so the episode is copied.
             var episode = _episode;
             bool move = Properties.Settings.Default.MoveFile;
 
@@ -1151,7 +1142,7 @@ namespace MyVideoViewerManager
             return movies;
         }
 
-        public Movie GetDefualtImages(string title, string imdb)
+        public Movie GetDefaultImages(string title, string imdb)
         {
             var movies = SearchByIMDB(imdb);
             if (movies.Count == 1)

@@ -78,7 +78,7 @@ namespace MyVideoViewerManager
             displayEpisodesCheckbox.IsChecked = Properties.Settings.Default.HideEpisodesWithoutFiles;
             
             // drop
-            seriesGrid.Drop += new DragEventHandler(rootLayout_Drop);
+            seriesGrid.Drop += new DragEventHandler(seriesGrid_Drop);
             bl.AddFilesToSeriesCompleted += new EventHandler(bl_AddFilesToSeriesCompleted);
         }
 
@@ -92,7 +92,7 @@ namespace MyVideoViewerManager
             statusControl.SetDisplay(false);
         }
 
-        void rootLayout_Drop(object sender, DragEventArgs e)
+        void seriesGrid_Drop(object sender, DragEventArgs e)
         {
             // Only file-list drops are handled; any other dropped data is ignored.
             if (e.Data is DataObject && (e.Data as DataObject).ContainsFileDropList())

@@ -24,7 +24,7 @@ namespace MyVideoViewerManager
         {
             InitializeComponent();
             // Save only writes when a language is selected.
-            saveSettingsButton.Click += new RoutedEventHandler(selectLanguageButton_Click);
+            saveSettingsButton.Click += new RoutedEventHandler(saveSettingsButton_Click);
             cancelButton.Click += new RoutedEventHandler(cancelButton_Click);
             settings = new Settings();
             bl = new MyVideoViewerManagerBusiness();
@@ -56,7 +56,7 @@ namespace MyVideoViewerManager
             }
         }
 
-        void selectLanguageButton_Click(object sender, RoutedEventArgs e)
+        void saveSettingsButton_Click(object sender, RoutedEventArgs e)
         {
             Language l = languageListBox.SelectedItem as Language;
             // Without a selected language, nothing is saved and the window stays open.

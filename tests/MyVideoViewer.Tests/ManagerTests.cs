@@ -169,12 +169,12 @@ namespace MyVideoViewer.Tests
             Serve("api.themoviedb.org", "movies/679.xml", new XElement("movie", new XElement("id", "679"), new XElement("title", "Aliens"), new XElement("imdb", "tt0090605")));
             var bl = new MyVideoViewerManagerBusiness();
 
-            var byImdb = bl.GetDefualtImages("Alien", "tt0078748");
+            var byImdb = bl.GetDefaultImages("Alien", "tt0078748");
             Assert.Equal("348", byImdb.ID);
             Assert.Equal("http://images.example/posters/a1_mid.jpg", byImdb.PosterUrl);
             Assert.Equal("http://images.example/backdrops/b1.jpg", byImdb.BackgroundUrl);
-            Assert.Equal("679", bl.GetDefualtImages("Aliens", "").ID);
-            Assert.Null(bl.GetDefualtImages("Alien", "tt0000000"));
+            Assert.Equal("679", bl.GetDefaultImages("Aliens", "").ID);
+            Assert.Null(bl.GetDefaultImages("Alien", "tt0000000"));
 
             var posters = bl.GetMovieInfo(byImdb, ImageType.poster);
             Assert.Equal("http://images.example/posters/a1_mid.jpg", posters.Single().ImageUrl);
