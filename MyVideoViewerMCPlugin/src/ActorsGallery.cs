@@ -57,9 +57,9 @@ namespace MyVideoViewerMCPlugin
         {
             get
             {
-                var fan = Path.Combine(Series.FolderLocation, "fanart.jpg");
-                if (File.Exists(fan))
-                    return new Image("file://" + fan);
+                var fanartFile = Path.Combine(Series.FolderLocation, "fanart.jpg");
+                if (File.Exists(fanartFile))
+                    return new Image("file://" + fanartFile);
                 else
                     return new Image("resx://MyVideoViewerMCPlugin/MyVideoViewerMCPlugin.Resources/clear");
             }
@@ -87,10 +87,10 @@ namespace MyVideoViewerMCPlugin
 
             // Ordering here fixes the positions JumpTo returns, since it indexes into Actors and
             // the items are added in the same order.
-            var actorsForSeriesAndEpisodes = series.Series_Persons.OrderBy(s => s.Person.PersonName).ToList();
-            foreach (var actorDR in actorsForSeriesAndEpisodes)
+            var seriesPersons = series.Series_Persons.OrderBy(s => s.Person.PersonName).ToList();
+            foreach (var seriesPerson in seriesPersons)
             {
-                Actors.Add(new TVActor(actorDR));
+                Actors.Add(new TVActor(seriesPerson));
             }
 
             VirtualList virtualList = new VirtualList(this);
@@ -154,11 +154,10 @@ namespace MyVideoViewerMCPlugin
         public override int JumpTo(string searchText)
         {            
             searchText = searchText.ToLower();
-            var query = this.Actors;
             List<TVActor> results = null;
             do
             {
-                results = query.Where(m => m.ActorName.ToLower().StartsWith(searchText)).ToList();
+                results = Actors.Where(m => m.ActorName.ToLower().StartsWith(searchText)).ToList();
                 if (searchText.Length > 0)
                     searchText = searchText.Substring(0, searchText.Length - 1);
             }
@@ -166,8 +165,7 @@ namespace MyVideoViewerMCPlugin
 
             if (results.Count > 0)
             {
-                var n = Actors.IndexOf(results.First());
-                return n;
+                return Actors.IndexOf(results.First());
             }
             else
                 return -1;

@@ -132,8 +132,8 @@ namespace MyVideoViewerMCPlugin
             {
                 EpisodeGallery gallery = (EpisodeGallery)sender;
 
-                Filter filter2 = (Filter)gallery.Filters.Chosen;
-                FilterContent(gallery, filter2.FilterId);
+                Filter chosenFilter = (Filter)gallery.Filters.Chosen;
+                FilterContent(gallery, chosenFilter.FilterId);
             };
 
             this.Filters = choice;
@@ -184,12 +184,12 @@ namespace MyVideoViewerMCPlugin
 
                 case 3:
                     // Same heading scheme as the date view, with the highest rating first.
-                    var groups2 = from m in Episodes
+                    var ratingGroups = from m in Episodes
                                   orderby m.Episode.Rating descending, m.Episode.EpisodeNumber
                                   group m by m.Episode.Rating into t
                                   select t;
 
-                    foreach (var group in groups2)
+                    foreach (var group in ratingGroups)
                     {
                         bool isHeading = true;
 
@@ -222,17 +222,17 @@ namespace MyVideoViewerMCPlugin
             item.Invoked += delegate(object sender, EventArgs args)
             {
                 ThumbnailCommand selectedItem = (ThumbnailCommand)sender;
-                TVEpisode episodeData2 = (TVEpisode)selectedItem.Data;
+                TVEpisode chosenEpisode = (TVEpisode)selectedItem.Data;
 
                 MediaFile mf = new MediaFile
                 {
-                    FileName = Path.GetFileName(episodeData2.Episode.FileLocation),
-                    Path = episodeData2.Episode.FileLocation
+                    FileName = Path.GetFileName(chosenEpisode.Episode.FileLocation),
+                    Path = chosenEpisode.Episode.FileLocation
                 };
 
                 // Watched is saved before playback starts, so an episode leaves the not-watched
                 // view even if only part of it is played.
-                episodeData2.Episode.Watched = true;
+                chosenEpisode.Episode.Watched = true;
                 MyVideoViewerLibrary.MyVideoViewerBusiness.VideoViewerContext.SubmitChanges();
 
                 Application.Current.PlayMedia(mf);
@@ -310,8 +310,7 @@ namespace MyVideoViewerMCPlugin
 
                 if (matchingContent.Count > 0)
                 {
-                    int index = episodes.IndexOf(matchingContent.First());
-                    return index;
+                    return episodes.IndexOf(matchingContent.First());
                 }
                 else
                     return -1;

@@ -47,7 +47,7 @@ namespace MyVideoViewerMCPlugin
         public MovieGallery(List<MyMovie> moviesList)
         {
             // Use the PropertyChanged event to save the gallery's item size when changed.
-            this.PropertyChanged += new PropertyChangedEventHandler(SeriesGallery_PropertyChanged);
+            this.PropertyChanged += new PropertyChangedEventHandler(MovieGallery_PropertyChanged);
 
             this.ShowChangeItemSize = true;
 
@@ -69,7 +69,7 @@ namespace MyVideoViewerMCPlugin
             CreateGalleryFilters();
         }
 
-        private void SeriesGallery_PropertyChanged(IPropertyObject sender, string property)
+        private void MovieGallery_PropertyChanged(IPropertyObject sender, string property)
         {
             if (property == "ItemSize")
             {
@@ -289,7 +289,6 @@ namespace MyVideoViewerMCPlugin
             item.Invoked += delegate(object sender, EventArgs args)
             {
                 ThumbnailCommand i = (ThumbnailCommand)sender;
-                MyMovie m = (MyMovie)i.Data;
                 Application.Current.GoToDetailsPage((MyMovie)i.Data);
             };
 
@@ -314,13 +313,12 @@ namespace MyVideoViewerMCPlugin
         {
             searchText = searchText.ToLower();
             // Indexes follow the current Content order, which depends on the active filter.
-            List<MyMovie> gallery = (from t in Content.Cast<ThumbnailCommand>().Select(t => t.Data).Cast<MyMovie>() select t).ToList();
+            List<MyMovie> gallery = Content.Cast<ThumbnailCommand>().Select(t => t.Data).Cast<MyMovie>().ToList();
 
             List<MyMovie> curResults = new List<MyMovie>();
             do
             {
-                List<MyMovie> curList = gallery;
-                curResults = (from m in curList
+                curResults = (from m in gallery
                               where m.SortTitle.ToLower().StartsWith(searchText)
                               select m).ToList();
                 if (searchText.Length > 0)
@@ -329,8 +327,7 @@ namespace MyVideoViewerMCPlugin
 
             if (curResults.Count > 0)
             {
-                int index = gallery.IndexOf(curResults.First());
-                return index;
+                return gallery.IndexOf(curResults.First());
             }
             else
                 return -1;

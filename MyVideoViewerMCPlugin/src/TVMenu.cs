@@ -11,7 +11,6 @@ namespace MyVideoViewerMCPlugin
     {
         int? chosenOption;
         VideoViewer ctx;
-        List<string> parentalRatings = new List<string>(new string[] { "", "Not Rated", "G", "PG", "PG-13", "NC-17", "R" });
 
         public TVMenu()
         {
@@ -24,7 +23,6 @@ namespace MyVideoViewerMCPlugin
         /// </summary>
         public TVMenu(int? menuOption)
         {
-            this.parentalRatings = new List<string>(new string[] { "", "Not Rated", "G", "PG", "PG-13", "NC-17", "R" });
             ctx = MyVideoViewerBusiness.VideoViewerContext;
             this.Content = new VirtualList(this, null);
             if (!menuOption.HasValue)
@@ -54,8 +52,8 @@ namespace MyVideoViewerMCPlugin
                         {
                             // Counts series for each rating with a separate query, giving one
                             // round trip per distinct rating.
-                            int rsrs = ctx.Series.Where(s => s.Rating == r).Count();
-                            AddCommand(String.Format("{0} ({1})", r, rsrs), r);
+                            int seriesCount = ctx.Series.Where(s => s.Rating == r).Count();
+                            AddCommand(String.Format("{0} ({1})", r, seriesCount), r);
                         }
                         break;
                     case 3:
@@ -73,15 +71,15 @@ namespace MyVideoViewerMCPlugin
                         // so only values spelled exactly like "Sunday" through "Saturday" appear.
                         // The days are listed Sunday first because DayOfWeek counts from 0 for
                         // Sunday.
-                        var gs1 = ctx.Series.GroupBy(s => s.AirsDayOfWeek);
+                        var dayGroups = ctx.Series.GroupBy(s => s.AirsDayOfWeek);
                         for (int i = 0; i < 7; i++)
                         {
                             DayOfWeek d = (DayOfWeek)i;
                             // SingleOrDefault is safe here because GroupBy yields at most one
                             // group per key.
-                            var g1 = gs1.SingleOrDefault(da => da.Key == d.ToString());
-                            if (g1 != null)
-                                AddCommand(String.Format("{0} ({1})", g1.Key, g1.Count()), g1.OrderBy(s => s.SortName).ToList());
+                            var dayGroup = dayGroups.SingleOrDefault(da => da.Key == d.ToString());
+                            if (dayGroup != null)
+                                AddCommand(String.Format("{0} ({1})", dayGroup.Key, dayGroup.Count()), dayGroup.OrderBy(s => s.SortName).ToList());
                         }
                         break;
                 }

@@ -116,9 +116,9 @@ namespace MyVideoViewerMCPlugin
             get
             {
                 // Falls back to a clear resource image when the folder has no fanart.jpg.
-                string curStr = Path.Combine(MovieTrailer.MovieFolder, "fanart.jpg");
-                if (File.Exists(curStr))
-                    return new Image("file://" + curStr);
+                string fanartFile = Path.Combine(MovieTrailer.MovieFolder, "fanart.jpg");
+                if (File.Exists(fanartFile))
+                    return new Image("file://" + fanartFile);
                 else
                     return new Image("resx://MyVideoViewerMCPlugin/MyVideoViewerMCPlugin.Resources/clear");
             }

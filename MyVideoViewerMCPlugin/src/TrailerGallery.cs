@@ -43,7 +43,7 @@ namespace MyVideoViewerMCPlugin
 
         public TrailerGallery(List<Trailer> movieTrailersList)
         {
-            this.PropertyChanged += new PropertyChangedEventHandler(SeriesGallery_PropertyChanged);
+            this.PropertyChanged += new PropertyChangedEventHandler(TrailerGallery_PropertyChanged);
             ShowChangeItemSize = true;
             // Item size comes from saved settings and is written back whenever it changes, so it
             // persists between sessions.
@@ -62,7 +62,7 @@ namespace MyVideoViewerMCPlugin
             CreateGalleryFilters();
         }
 
-        private void SeriesGallery_PropertyChanged(IPropertyObject sender, string property)
+        private void TrailerGallery_PropertyChanged(IPropertyObject sender, string property)
         {
             if (property == "ItemSize")
             {
@@ -281,8 +281,7 @@ namespace MyVideoViewerMCPlugin
 
             if (results.Count > 0)
             {
-                var n = query.IndexOf(results.First());
-                return n;
+                return query.IndexOf(results.First());
             }
             else
                 return -1;

@@ -18,16 +18,12 @@ namespace MyVideoViewerMCPlugin
         /// </summary>
         private int? chosenOption = null;
         private VideoViewer ctx;
-        // list of parental ratings
-        private List<string> parentalRatings = new List<string>()
-            { "", "Not Rated", "G", "PG", "PG-13", "NC-17", "R" };
 
         /// <summary>
         /// Root trailer menu with no commands added, so it shows an empty list.
         /// </summary>
         public TrailerMenu()
         {
-            parentalRatings = new List<string>() { "", "Not Rated", "G", "PG", "PG-13", "NC-17", "R" }; 
             ctx = MyVideoViewerBusiness.VideoViewerContext;
             // build root menu
             this.Content = new VirtualList(this, null);
@@ -36,7 +32,6 @@ namespace MyVideoViewerMCPlugin
         // ctor for menu selection
         public TrailerMenu(int? menuOption)
         {
-            parentalRatings = new List<string>() { "", "Not Rated", "G", "PG", "PG-13", "NC-17", "R" };
             ctx = MyVideoViewerBusiness.VideoViewerContext;
             // build root menu
             this.Content = new VirtualList(this, null);
@@ -54,22 +49,22 @@ namespace MyVideoViewerMCPlugin
                     case 1:
                         // Each genre row is counted from this genre link table, so the count is
                         // the number of trailers tagged with that genre.
-                        IOrderedQueryable<MovieTrailer_Genre> query1 = from g in ctx.MovieTrailer_Genres
+                        IOrderedQueryable<MovieTrailer_Genre> genreLinks = from g in ctx.MovieTrailer_Genres
                                                                         orderby g.Genre.GenreDesc select g;
                         // Distinct stops a genre from appearing once per linked trailer; only
                         // genres with at least one trailer are listed.
-                        foreach (Genre genre in (from g in query1 select g.Genre).Distinct().OrderBy(g => g.GenreDesc))
+                        foreach (Genre genre in (from g in genreLinks select g.Genre).Distinct().OrderBy(g => g.GenreDesc))
                         {
-                            trailerItems = query1.Count(g => g.GenreId == genre.GenreId);
+                            trailerItems = genreLinks.Count(g => g.GenreId == genre.GenreId);
                             // The command data is the genre id, which command_Invoked matches
                             // against the link table's GenreId.
                             AddCommand(string.Format("{0} ({1})", genre.GenreDesc, trailerItems), genre.GenreId);
                         }
                         break;
                     case 2:
-                        IOrderedQueryable<Rating> query2 = from r in ctx.Ratings
+                        IOrderedQueryable<Rating> ratings = from r in ctx.Ratings
                                                             orderby r.RatingDesc select r;
-                        foreach (Rating rating in query2)
+                        foreach (Rating rating in ratings)
                         {
                             // Every rating is listed, including ones with a count of 0, unlike
                             // genres.
@@ -79,9 +74,9 @@ namespace MyVideoViewerMCPlugin
                         }
                         break;
                     case 3:
-                        IOrderedQueryable<Studio> query3 = from s in ctx.Studios
+                        IOrderedQueryable<Studio> studios = from s in ctx.Studios
                                                             orderby s.Name select s;
-                        foreach (Studio studio in query3)
+                        foreach (Studio studio in studios)
                         {
                             // Every studio is listed, including ones with a count of 0; the studio
                             // id is the data used later to filter trailers.
@@ -126,13 +121,13 @@ namespace MyVideoViewerMCPlugin
                 // Random.Next has an exclusive upper bound, so loc stays within 0 to Count minus
                 // 1.
                 int loc = rnd.Next(0, trailers.Count);
-                Trailer mm = new Trailer(trailers[loc], null, null);
-                mm.GetFiles();
+                Trailer trailer = new Trailer(trailers[loc], null, null);
+                trailer.GetFiles();
                 // A second draw picks one of the chosen trailer's files, so a trailer with several
                 // files plays one of them at random; a trailer without files plays nothing.
-                loc = rnd.Next(0, mm.Files.Count);
-                if (mm.Files.Count > 0)
-                    Application.Current.PlayMedia(mm.Files[loc], mm);
+                loc = rnd.Next(0, trailer.Files.Count);
+                if (trailer.Files.Count > 0)
+                    Application.Current.PlayMedia(trailer.Files[loc], trailer);
             }
             else
             {
@@ -213,7 +208,6 @@ namespace MyVideoViewerMCPlugin
             //convert the commands into a List<string>
             List<string> displayNames = Content.Cast<MenuCommand>().Select(c => c.Description).ToList();
 
-            List<string> namesMatchingChars = new List<string>();
             int index = -1;
 
             do
