@@ -24,10 +24,8 @@ namespace MyVideoViewerMCPlugin
         private HistoryOrientedPageSession session;
         private MainMenu mainMenu;
         private Settings settings;
-        private long previousCall;
 
         private Queue<MediaFile> mediaQueue = new Queue<MediaFile>();
-        bool first = true;
         bool transition = false;
         TimeSpan tempPosition;
 
@@ -284,7 +282,6 @@ namespace MyVideoViewerMCPlugin
             {
                 var trailers = MyVideoViewerBusiness.GetSimilarTrailers(movie.MovieTitle, movie.NumberOfTrailersToPlay);
 
-                MediaCenterEnvironment env = host.MediaCenterEnvironment;
                 // The playlist plays the similar trailers first and the movie last.
                 StringBuilder sb = new StringBuilder("<?wpl verion=\"1.0\"?><smil><body><seq>");
 

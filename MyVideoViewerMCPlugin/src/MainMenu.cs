@@ -67,7 +67,6 @@ namespace MyVideoViewerMCPlugin
             
             IEnumerable<MenuCommand> commands = Content.Cast<MenuCommand>();
             List<string> descriptions = (from a in commands select a.Description).ToList();
-            List<string> matchingitems = new List<string>();
             int index = -1;
             do
             {

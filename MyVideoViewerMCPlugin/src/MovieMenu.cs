@@ -109,7 +109,6 @@ namespace MyVideoViewerMCPlugin
             //convert the commands into a List<string>
             List<string> displayNames = Content.Cast<MenuCommand>().Select(c => c.Description).ToList();
 
-            List<string> namesMatchingChars = new List<string>();
             int index = -1;
 
             do

@@ -117,9 +117,7 @@ namespace MyVideoViewerMCPlugin
 			// The index matches the item's position in Content because season items are added in
 			// the same order as Seasons; the cast entry comes after them, so it is never a jump
 			// target.
-			int i = Seasons.IndexOf(selected);
-
-			return i;
+			return Seasons.IndexOf(selected);
 		}
 
 		/// <summary>

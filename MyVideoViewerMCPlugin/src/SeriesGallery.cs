@@ -30,7 +30,6 @@ namespace MyVideoViewerMCPlugin
             }
         }
 
-        int temp=0;
         List<TVSeries> series = new List<TVSeries>();
 
         public SeriesGallery(List<MyVideoViewerLibrary.Series> seriesList)
@@ -130,8 +129,7 @@ namespace MyVideoViewerMCPlugin
                         firstItemInGroup = true;
                         foreach (TVSeries s in rating)
                         {
-                            var itemToShow = s;
-                            page.Content.Add(CreateGalleryItem(itemToShow, itemToShow.Series.Rating.Value.ToString(), firstItemInGroup));
+                            page.Content.Add(CreateGalleryItem(s, s.Series.Rating.Value.ToString(), firstItemInGroup));
                             firstItemInGroup = false;
                         }
                     }
@@ -139,8 +137,7 @@ namespace MyVideoViewerMCPlugin
                     firstItemInGroup = true;
                     foreach (TVSeries s in from s in series where s.Series.Rating == null orderby s.Series.SortName select s)
                     {
-                        var itemToShow = s;
-                        page.Content.Add(CreateGalleryItem(itemToShow, "None", firstItemInGroup));
+                        page.Content.Add(CreateGalleryItem(s, "None", firstItemInGroup));
                         firstItemInGroup = false;
                     }
                     break;
@@ -151,8 +148,7 @@ namespace MyVideoViewerMCPlugin
 
                     foreach (TVSeries s in from s in series where s.Series.TVContentRating == null orderby s.Series.SortName select s)
                     {
-                        var itemToShow = s;
-                        page.Content.Add(CreateGalleryItem(itemToShow, "", false));
+                        page.Content.Add(CreateGalleryItem(s, "", false));
 
                     }
                     var seriesByTVRating = from s in series
@@ -165,8 +161,7 @@ namespace MyVideoViewerMCPlugin
                         firstItemInGroup = true;
                         foreach (TVSeries s in rating)
                         {
-                            var itemToShow = s;
-                            page.Content.Add(CreateGalleryItem(itemToShow, itemToShow.Series.TVContentRating != null ? itemToShow.Series.TVContentRating.Description: "", firstItemInGroup));
+                            page.Content.Add(CreateGalleryItem(s, s.Series.TVContentRating != null ? s.Series.TVContentRating.Description: "", firstItemInGroup));
                             firstItemInGroup = false;
                         }
                     }
@@ -182,8 +177,7 @@ namespace MyVideoViewerMCPlugin
                         firstItemInGroup = true;
                         foreach (TVSeries s in genre)
                         {
-                            var itemToShow = s;
-                            page.Content.Add(CreateGalleryItem(itemToShow, itemToShow.GenresToString, firstItemInGroup));
+                            page.Content.Add(CreateGalleryItem(s, s.GenresToString, firstItemInGroup));
                             firstItemInGroup = false;
                         }
                     }
@@ -195,8 +189,7 @@ namespace MyVideoViewerMCPlugin
                 case FilterType.ReleaseDate:
                     foreach (TVSeries s in from s in series where s.Series.FirstAired == null orderby s.Series.SortName select s)
                     {
-                        var itemToShow = s;
-                        page.Content.Add(CreateGalleryItem(itemToShow, "", false));
+                        page.Content.Add(CreateGalleryItem(s, "", false));
                     }
 
                     var seriesByYear = from s in series where s.Series.FirstAired != null orderby s.Series.FirstAired.Value, s.Series.SortName group s by s.Series.FirstAired.Value;
@@ -206,8 +199,7 @@ namespace MyVideoViewerMCPlugin
                         firstItemInGroup = true;
                         foreach ( TVSeries s in year)
                         {
-                            var itemToShow = s;
-                            page.Content.Add  (CreateGalleryItem(itemToShow, itemToShow.Series.FirstAired.Value.ToShortDateString() + "", firstItemInGroup));
+                            page.Content.Add  (CreateGalleryItem(s, s.Series.FirstAired.Value.ToShortDateString() + "", firstItemInGroup));
                             firstItemInGroup = false;
                         }
                     }
@@ -218,8 +210,7 @@ namespace MyVideoViewerMCPlugin
                 case FilterType.Runtime:
                     foreach (TVSeries s in from s in series where s.Series.Runtime == null orderby s.Series.SortName select s)
                     {
-                        var itemToShow = s;
-                        page.Content.Add(CreateGalleryItem(itemToShow, "", false));
+                        page.Content.Add(CreateGalleryItem(s, "", false));
                     }
 
                     var seriesByRuntime = from s in series 
@@ -232,8 +223,7 @@ namespace MyVideoViewerMCPlugin
                         firstItemInGroup = true;
                         foreach (TVSeries s in time)
                         {
-                            var itemToShow = s;
-                            page.Content.Add(CreateGalleryItem(itemToShow, itemToShow.Series.Runtime.Value.ToString(), firstItemInGroup));
+                            page.Content.Add(CreateGalleryItem(s, s.Series.Runtime.Value.ToString(), firstItemInGroup));
                             firstItemInGroup = false;
                         }
                     }
@@ -245,8 +235,7 @@ namespace MyVideoViewerMCPlugin
                     // Get all the series without a network
                     foreach (TVSeries s in from s in series where s.Series.Network == null orderby s.Series.SortName select s)
                     {
-                        var itemToShow = s;
-                        page.Content.Add(CreateGalleryItem(itemToShow, "", false));
+                        page.Content.Add(CreateGalleryItem(s, "", false));
                     }
 
                     var seriesByNetwork = from s in series 
@@ -258,8 +247,7 @@ namespace MyVideoViewerMCPlugin
                         firstItemInGroup = true;
                         foreach (TVSeries s in network)
                         {
-                            var itemToShow = s;
-                            page.Content.Add(CreateGalleryItem(itemToShow,itemToShow.Series.Network.Name, firstItemInGroup));
+                            page.Content.Add(CreateGalleryItem(s,s.Series.Network.Name, firstItemInGroup));
                             firstItemInGroup = false;
                         }
                     }
@@ -276,9 +264,8 @@ namespace MyVideoViewerMCPlugin
                         firstItemInGroup = true;
                         foreach (TVSeries s in day)
                         {
-                            var itemToShow = s;
                             // Add the item sorted... 
-                            page.Content.Add(CreateGalleryItem(itemToShow, itemToShow.Series.AirsDayOfWeek, firstItemInGroup));
+                            page.Content.Add(CreateGalleryItem(s, s.Series.AirsDayOfWeek, firstItemInGroup));
                             firstItemInGroup = false;
                         }
                     }
@@ -288,8 +275,7 @@ namespace MyVideoViewerMCPlugin
                 default: 
                     foreach (TVSeries s in series)
                     {
-                        var itemToShow = s;
-                        Content.Add(CreateGalleryItem(itemToShow, "", false));
+                        Content.Add(CreateGalleryItem(s, "", false));
                     }
                     break;
             }
@@ -356,8 +342,7 @@ namespace MyVideoViewerMCPlugin
             {
                 // IndexOf uses reference equality on the same TVSeries objects that Where
                 // returned, so it always finds the match.
-                int position = shown.IndexOf(results.First()); 
-                return position;
+                return shown.IndexOf(results.First());
             }
             else
                 return -1;
