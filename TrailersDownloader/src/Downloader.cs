@@ -193,13 +193,13 @@ namespace TrailersDownloader
                     return;
                 }
 
-                string p = Path.Combine(settings.TrailersDownloadFolder, movieTitle);
+                string movieFolder = Path.Combine(settings.TrailersDownloadFolder, movieTitle);
 
-                if (!Directory.Exists(p))
-                    Directory.CreateDirectory(p);
+                if (!Directory.Exists(movieFolder))
+                    Directory.CreateDirectory(movieFolder);
 
 
-                string posterPath = Path.Combine(p, "folder.jpg");
+                string posterPath = Path.Combine(movieFolder, "folder.jpg");
                 // The poster is downloaded to the temp folder and then moved. A failed download
                 // leaves no partial folder.jpg, which would otherwise stop later retries because
                 // of the File.Exists check.
@@ -207,7 +207,7 @@ namespace TrailersDownloader
 
                 // movie.xml is rewritten on every run, so it always reflects the current feed
                 // entry.
-                movieInfo.Save(Path.Combine(p, "movie.xml"));
+                movieInfo.Save(Path.Combine(movieFolder, "movie.xml"));
 
                 #region Download Poster
                 if (!File.Exists(posterPath) && !String.IsNullOrEmpty(movieInfo.Element("poster").Element("location").Value))
@@ -239,7 +239,7 @@ namespace TrailersDownloader
                 // ImportFolder runs before the download check because the check uses the
                 // MovieFolder it assigns. If the movie has no id, it returns null: the movie is not
                 // imported, and its trailers are not downloaded.
-                var newTrailer = ImportFolder(movieInfo, p);
+                var newTrailer = ImportFolder(movieInfo, movieFolder);
                 if (newTrailer == null)
                 {
                     ProcessMovieQueue();
@@ -255,7 +255,7 @@ namespace TrailersDownloader
                     t.Url = GetTrailerUrl(t.Url);
 
                     t.FileName = Path.GetFileName(t.Url);
-                    t.FilePath = Path.Combine(p, t.FileName);
+                    t.FilePath = Path.Combine(movieFolder, t.FileName);
                     t.TempPath = Path.Combine(tempdir, t.FileName);
 
                     bool needDownload = true;

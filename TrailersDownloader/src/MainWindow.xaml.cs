@@ -27,7 +27,7 @@ namespace TrailersDownloader
 
             cancelButton.Click += new RoutedEventHandler(cancelButton_Click);
 
-            this.Loaded += new RoutedEventHandler(Window1_Loaded);
+            this.Loaded += new RoutedEventHandler(MainWindow_Loaded);
 
         }
 
@@ -49,23 +49,20 @@ namespace TrailersDownloader
             {
                 currentProgressBar.Value = e.ProgressPercentage;
 
-                double speed = 0.0;
-                double seconds = 0.0;
-
                 // Speed is the average since the last DownloadStarted, not the current rate.
                 TimeSpan elapsedTime = DateTime.Now - start;
 
-                speed = e.BytesReceived / elapsedTime.TotalSeconds;
+                double speed = e.BytesReceived / elapsedTime.TotalSeconds;
                 // The negated test also returns on NaN (0/0 when no time and no bytes have
                 // passed), so no estimate is shown until there is a real rate.
                 if (!(speed > 0))
                     return;
                 // Example: 3,000,000 bytes left at 500,000 bytes/s gives 6 s, shown as 00:00:06.
-                seconds = (e.TotalBytesToReceive - e.BytesReceived) / speed;
+                double seconds = (e.TotalBytesToReceive - e.BytesReceived) / speed;
 
-                elapsedTime = TimeSpan.FromSeconds(seconds);
+                TimeSpan remaining = TimeSpan.FromSeconds(seconds);
                 // Hours excludes whole days, so estimates of 24 hours or more wrap.
-                timeLeft.Text = String.Format("{0:00}:{1:00}:{2:00}", elapsedTime.Hours, elapsedTime.Minutes, elapsedTime.Seconds);
+                timeLeft.Text = String.Format("{0:00}:{1:00}:{2:00}", remaining.Hours, remaining.Minutes, remaining.Seconds);
             }
            ));
 
@@ -87,7 +84,7 @@ namespace TrailersDownloader
         /// <summary>
         /// Window loaded event.  This is where we check the settings and start downloading
         /// </summary>
-        void Window1_Loaded(object sender, RoutedEventArgs e)
+        void MainWindow_Loaded(object sender, RoutedEventArgs e)
         {
             statusTextBlock.Text = "Loading settings";
             if (Settings.Default == null || string.IsNullOrEmpty(Settings.Default.TrailersDownloadFolder))
