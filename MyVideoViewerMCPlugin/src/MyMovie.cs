@@ -110,8 +110,6 @@ namespace MyVideoViewerMCPlugin
 
         public int NumberOfTrailersToPlay { get; set; }
 
-        private BooleanChoice _checkBoxItem = new BooleanChoice();
-
         /// <summary>
         /// This constructor leaves MovieTitle null, so the movie-backed properties throw until
         /// MovieTitle is assigned.
